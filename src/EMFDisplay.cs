@@ -634,7 +634,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         // to subscribe different controls.
         // So the EMFDisplay class serves as the event generator and handles the
         // setthresholdvalue event rather than the client.
-        private void HandleSetThresholdReq(EMF_ValueType valueArg, bool bEnable, _ThresholdType typeArg)
+        private void HandleSetThresholdReq(_EMF_ValueType valueArg, bool bEnable, _ThresholdType typeArg)
         {
             // EMFValueArgs is warning or error
             // EMF_ID

@@ -69,9 +69,10 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
       private bool IsAeroEnabled()
       {
          bool res = false;
-         // Major version 6 and higher is Vista or later. Older systems never make the theme call
-         // and use the normal background.
-         if (Environment.OSVersion.Version.Major > 5)
+         // Major version 6 and higher is Vista or later. Older systems, and systems other than
+         // Windows (Mono on Unix also reports 6), never make the theme call and use the normal
+         // background.
+         if (Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major > 5)
          {
             res = IsThemeActive();         
          }

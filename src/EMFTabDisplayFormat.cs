@@ -11,7 +11,6 @@ using System.Windows;
 
 using Agilent.Analytical.WS7890.Client;
 using Agilent.Analytical.Utilities.ExtensionMethods.String;
-using Agilent.Analytical.GC7890.Utility;
 using Agilent.Analytical.GC7890.GCLists;
 using Agilent.RapidControl;
 
@@ -1165,7 +1164,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
             m_CursorChanged = true;
             UserAction userAction = new UserAction();
-            userAction.ActionType = ControlRequestItemType.SetEMFDefaultThreshold;
+            userAction.ActionType = ControlRequestItemType.SetEMFDefaults;
             userAction.ID = arg;
             userAction.TimeStamp = DateTime.Now;
             userAction.Value = null;
@@ -1294,7 +1293,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             UserAction userAction = new UserAction();
             userAction.ID = emfIDArg;
             userAction.TimeStamp = DateTime.Now;
-            userAction.ActionType = ControlRequestItemType.ResetEMF;
+            userAction.ActionType = ControlRequestItemType.EMFReset;
             userAction.Value = ValueArg;
             m_udemf.AddUserAction(userAction);
             m_CursorChanged = true;

@@ -598,10 +598,10 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             switch (request.Type)
             {
                 // request by Threshold Set
-                case ControlRequestItemType.SetWarningThreshold:
+                case ControlRequestItemType.SetEMFWarningThreshold:
                 // Warning and error thresholds share the formatting below; the only difference is
                 // the label picked with request.Type.
-                case ControlRequestItemType.SetErrorThreshold:
+                case ControlRequestItemType.SetEMFErrorThreshold:
                     // Deserialize
                     EMF_ThresholdParameterArgsListHolder thresholdArgs = Agilent.Analytical.GC7890.Utility.GetFromXml<EMF_ThresholdParameterArgsListHolder>(request.ParamsXml);
 
@@ -677,7 +677,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                             // Arguments are "Warning" or "ErrorThreshold", then the value text,
                             // then the device name and counter name joined by a space.
                             logBuff[index] = string.Format(EMFUtility.ThresholdSet_LogMessage,
-                                                           ((request.Type == ControlRequestItemType.SetWarningThreshold) ? EMFUtility.Warning : EMFUtility.ErrorThreshold),
+                                                           ((request.Type == ControlRequestItemType.SetEMFWarningThreshold) ? EMFUtility.Warning : EMFUtility.ErrorThreshold),
                                                            emfValueText,
                                                            (getDeviceName(arg.ID.Device_ID, arg.ID.Device_ID_Label) + " " + getEMFName(arg.ID.Device_ID, arg.ID.EMF_ID, arg.ID.EMF_ID_Label)));
                             index++;
@@ -686,7 +686,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     break;
 
                 // request by RESET_EMF
-                case ControlRequestItemType.ResetEMF:
+                case ControlRequestItemType.EMFReset:
                     // Deserialize
                     _EMF_ID_Type thresholdID = Agilent.Analytical.GC7890.Utility.GetFromXml<_EMF_ID_Type>(request.ParamsXml);
 

@@ -100,24 +100,24 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             {
                 // Error and warning thresholds share one format. Only the label passed as the
                 // second argument differs.
-                case ControlRequestItemType.ControlRequestItemType_SetErrorThreshold:
+                case ControlRequestItemType.SetEMFErrorThreshold:
                     String errMsg = EMFUtilityClass.getDeviceName(this.ID.Device_ID,this.ID.Device_ID_Label) + " " +
                         EMFUtilityClass.getEMFName(this.ID.Device_ID, this.ID.EMF_ID, this.ID.EMF_ID_Label);
                     ReturnString = String.Format(EMFUtility.UserActionReport_SetThresholdAction,
                         errMsg, EMFUtility.ErrorThreshold + " " + EMFUtility.Threshold, valstring);
                     break;
-                case ControlRequestItemType.ControlRequestItemType_SetWarningThreshold:
+                case ControlRequestItemType.SetEMFWarningThreshold:
                     String warnMsg = EMFUtilityClass.getDeviceName(this.ID.Device_ID, this.ID.Device_ID_Label) + " " +
                         EMFUtilityClass.getEMFName(this.ID.Device_ID, this.ID.EMF_ID, this.ID.EMF_ID_Label);
                     ReturnString = String.Format(EMFUtility.UserActionReport_SetThresholdAction, 
                         warnMsg, EMFUtility.Warning + " " + EMFUtility.Threshold, valstring);
                     break;
-                case ControlRequestItemType.ControlRequestItemType_Reset:
+                case ControlRequestItemType.EMFReset:
                     String resetMsg = EMFUtilityClass.getDeviceName(ID.Device_ID, ID.Device_ID_Label) + " " +
                         EMFUtilityClass.getEMFName(ID.Device_ID, ID.EMF_ID, ID.EMF_ID_Label);
                     ReturnString = String.Format(EMFUtility.UserActionReport_ResetAction, resetMsg, EMFUtilityClass.getEMFPrintValue(Value, ID));
                     break;
-                case ControlRequestItemType.ControlRequestItemType_SetDefaultThreshold:
+                case ControlRequestItemType.SetEMFDefaults:
                     String defMsg = EMFUtilityClass.getDeviceName(ID.Device_ID, ID.Device_ID_Label) + " " +
                         EMFUtilityClass.getEMFName(ID.Device_ID, ID.EMF_ID, ID.EMF_ID_Label);
                     ReturnString = String.Format(EMFUtility.UserActionReport_SetDefaultThresholdAction, defMsg);

@@ -1,0 +1,44 @@
+using Agilent.Analytical.GC7890;
+using Agilent.Analytical.GC7890.Driver.EMFNameSpace;
+using Agilent.Analytical.WS7890.Client;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace EMF.Tests
+{
+    /// <summary>The rules the status display rests on: a counter read from status XML.</summary>
+    public class StatusRulesTests
+    {
+        private static EMFWrapper ReadCounter(int value, int warning, int error, bool errorDue)
+        {
+            string xml = "<EMFListHolder><list><Id><EMF_ID>1</EMF_ID><Device_ID>1</Device_ID><Type>Counter</Type></Id>"
+                + "<Value><IntValue>" + value + "</IntValue></Value>"
+                + "<WarningThreshold><Enable>true</Enable><Due>true</Due><Value><IntValue>" + warning + "</IntValue></Value></WarningThreshold>"
+                + "<ErrorThreshold><Enable>true</Enable><Due>" + (errorDue ? "true" : "false") + "</Due><Value><IntValue>" + error + "</IntValue></Value></ErrorThreshold>"
+                + "</list></EMFListHolder>";
+            EMFListHolder holder = Utility.GetFromXml<EMFListHolder>(xml);
+            return new EMFWrapper(holder.List[0]);
+        }
+
+        [Fact]
+        public void CounterFromStatusXmlGivesNameValueAndBarMaximum()
+        {
+            EMFWrapper counter = ReadCounter(150, 100, 200, false);
+
+            Assert.True(counter.CheckValidity());
+            Assert.Equal("Front inlet Septum Injections", counter.ToString());
+            Assert.Equal("150", EMFWrapper.ValueInStringForm(counter));
+            Assert.Equal("100", EMFWrapper.WarningInStringForm(counter));
+            Assert.Equal(200, counter.ProgressBarMaximum);
+        }
+
+        [Fact]
+        public void DueErrorThresholdPutsBarMaximumAboveValue()
+        {
+            EMFWrapper counter = ReadCounter(250, 100, 200, true);
+
+            Assert.Equal(250 + 1 + 250.0 / 100 * 20, counter.ProgressBarMaximum);
+        }
+    }
+}
