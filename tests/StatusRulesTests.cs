@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace EMF.Tests
+namespace EMFModule.Tests
 {
     /// <summary>The rules the status display rests on: a counter read from status XML.</summary>
     public class StatusRulesTests

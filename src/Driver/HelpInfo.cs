@@ -14,15 +14,20 @@ namespace Agilent.Analytical.GC7890
 
         /// <summary>
         /// Opens a topic, given as a path relative to the Help folder (e.g. "EMF/EMF.htm"), with
-        /// the system's viewer for that kind of file.
+        /// the system's viewer for that kind of file: the shell on Windows, xdg-open elsewhere.
         /// </summary>
         public static void ShowDriverHelp(string topic)
         {
-            string helpFolder = Path.Combine(Path.GetDirectoryName(typeof(HelpInfo).Assembly.Location), "Help");
+            // CodeBase is where the driver was loaded from, also when the loader runs a shadow copy.
+            string driverFolder = Path.GetDirectoryName(new Uri(typeof(HelpInfo).Assembly.CodeBase).LocalPath);
+            string helpFolder = Path.Combine(driverFolder, "Help");
             string page = Path.Combine(helpFolder, topic.Replace('/', Path.DirectorySeparatorChar));
             try
             {
-                Process.Start(new ProcessStartInfo(page) { UseShellExecute = true });
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    Process.Start(new ProcessStartInfo(page) { UseShellExecute = true });
+                else
+                    Process.Start(new ProcessStartInfo("xdg-open", "\"" + page + "\"") { UseShellExecute = false });
             }
             catch (Win32Exception e)
             {
