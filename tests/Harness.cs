@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using System.Xml.Linq;
 using Agilent.Analytical.GC7890.Driver.EMFNameSpace;
 using EMFHost;
 
@@ -72,18 +71,20 @@ namespace EMFModule.Tests
             Pump(() => false, 100);
         }
 
+        /// <summary>
+        /// Sets the app settings that the item reads, as the host's .config would give them. Mono
+        /// reads the .config once per process, so its loaded configuration is changed in place.
+        /// </summary>
         public static void SetAppSettings(string screen, string frequency)
         {
-            string file = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
-            XDocument doc = File.Exists(file) ? XDocument.Load(file) : new XDocument(new XElement("configuration"));
-            doc.Root.Elements("appSettings").Remove();
-            XElement settings = new XElement("appSettings");
+            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Configuration loaded = (Configuration)system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system, null);
+            KeyValueConfigurationCollection settings = loaded.AppSettings.Settings;
+            settings.Remove("EMFUI");
             if (screen != null)
-                settings.Add(new XElement("add", new XAttribute("key", "EMFUI"), new XAttribute("value", screen)));
-            settings.Add(new XElement("add", new XAttribute("key", "EMFFrequency"), new XAttribute("value", frequency)));
-            doc.Root.AddFirst(settings);
-            doc.Save(file);
-            ConfigurationManager.RefreshSection("appSettings");
+                settings.Add("EMFUI", screen);
+            settings.Remove("EMFFrequency");
+            settings.Add("EMFFrequency", frequency);
         }
 
         /// <summary>Processes window messages until the condition holds or the time runs out.</summary>

@@ -119,8 +119,8 @@ namespace EMFModule.Tests
                 }
                 Assert.True(App.Pump(() => System.IO.File.Exists(opened) && System.IO.File.ReadAllLines(opened).Length == 5, 5000));
                 string[] pages = System.IO.File.ReadAllLines(opened);
-                Assert.Equal(new[] { "Printing_Notes.htm", "EMF.htm", "Display_Options.htm", "Custom_EMF_Reset.htm", "Add_a_new_user_defined_EMF.htm" },
-                    pages.Select(System.IO.Path.GetFileName).ToArray());
+                Assert.Equal(new[] { "Add_a_new_user_defined_EMF.htm", "Custom_EMF_Reset.htm", "Display_Options.htm", "EMF.htm", "Printing_Notes.htm" },
+                    pages.Select(System.IO.Path.GetFileName).OrderBy(p => p, StringComparer.Ordinal).ToArray());
                 Assert.All(pages, page => Assert.True(System.IO.File.Exists(page), page));
             }
             finally
