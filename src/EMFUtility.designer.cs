@@ -706,7 +706,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Reset.
+        ///   Looks up a localized string similar to Reset: {0} (was {1}).
         /// </summary>
         internal static string UserActionReport_ResetAction {
             get {
@@ -715,7 +715,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to SetDefaultThreshold.
+        ///   Looks up a localized string similar to SetDefaultThreshold: {0}.
         /// </summary>
         internal static string UserActionReport_SetDefaultThresholdAction {
             get {
@@ -724,7 +724,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to SetThreshold.
+        ///   Looks up a localized string similar to SetThreshold: {0}, {1} = {2}.
         /// </summary>
         internal static string UserActionReport_SetThresholdAction {
             get {

@@ -862,6 +862,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             switch (IdArg.Type)
             {
                 case _EMF_Type.UINT_SECONDS_TYPE:
+                case _EMF_Type.Age:
                     String unitStr = null;
                     uint totalSecs = EMFValueArg.UIntValue;
                     // The seconds are read as a Unix timestamp of when the counter started, and
@@ -907,10 +908,14 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 case _EMF_Type.INT_TYPE:
                 case _EMF_Type.STRING_TYPE:
                 case _EMF_Type.BOOL_TYPE:
+                case _EMF_Type.Counter:
+                case _EMF_Type.Cycle:
+                case _EMF_Type.Multiplier:
                     // String and bool counters are also printed from IntValue.
                     retStr = EMFValueArg.IntValue.ToString();
                     break;
                 case _EMF_Type.UINT_MILLISECONDS_TYPE:
+                case _EMF_Type.RunningTime:
                     String milliSecUnitStr = null;
 
                     TimeSpan milliSpan = new TimeSpan(0, 0, 0);

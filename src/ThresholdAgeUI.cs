@@ -189,7 +189,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                             //to get into warning state or remain in it...
                             switch (Type)
                             {
-                                case _ThresholdType.ErrorHigh:
+                                case _ThresholdType.Error:
                                     if (ParentEMF.WarningThreshold != null && ParentEMF.WarningThreshold.Enable && ParentEMF.WarningThreshold.Value != null)
                                     {
                                         // Puts the error threshold 20% past the enabled warning
@@ -209,7 +209,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                         threshholdInterval = ParentEMF.Value.UIntValue + ((ParentEMF.Value.UIntValue / 100) * 20);
                                     }
                                     break;
-                                case _ThresholdType.WarningLow:
+                                case _ThresholdType.Warning:
                                     if (ParentEMF.ErrorThreshold != null && ParentEMF.ErrorThreshold.Enable && ParentEMF.ErrorThreshold.Value != null)
                                     {
                                         // Puts the warning threshold 20% before the enabled error
@@ -223,7 +223,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                     }
                                     else
                                     {
-                                        // Same fallback as the ErrorHigh case: the parent's own
+                                        // Same fallback as the Error case: the parent's own
                                         // value plus 20%.
                                         threshholdInterval = ParentEMF.Value.UIntValue + ((ParentEMF.Value.UIntValue / 100) * 20);
                                     }

@@ -56,6 +56,12 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     case _EMF_Type._EMF_Count:
                     case _EMF_Type._EMF_Count_Resettable:
                     case _EMF_Type._EMF_Count_Consumable:
+                    case _EMF_Type.Counter:
+                    case _EMF_Type.Cycle:
+                    case _EMF_Type.Multiplier:
+                    case _EMF_Type.TunePressure:
+                    case _EMF_Type.TuneTemperature:
+                    case _EMF_Type.TuneVoltage:
                             // The first specified field wins in the order int, uint, double; if
                             // none is specified the value text stays empty.
                             if (Value.IntValueSpecified)
@@ -72,6 +78,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                             }
                             break;
                     case _EMF_Type._EMF_Operating_Time:
+                    case _EMF_Type.Age:
+                    case _EMF_Type.RunningTime:
                             // The zero TimeSpan only serves as the receiver. The result comes from
                             // UIntValue, which is read without checking UIntValueSpecified.
                             TimeSpan timespan = new TimeSpan();

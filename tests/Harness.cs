@@ -49,6 +49,30 @@ namespace EMFModule.Tests
             return Displays().First(d => All<Label>(d).Any(l => l.Name == "EMFName" && l.Text.EndsWith(name)));
         }
 
+        /// <summary>Opens a counter display's details, where its threshold editors are.</summary>
+        public EMFDisplay Expand(string name)
+        {
+            EMFDisplay display = Display(name);
+            Button more = Named<Button>(display, "HideCtrl");
+            if (more.Text == "+")
+                more.PerformClick();
+            return display;
+        }
+
+        /// <summary>The requests of one kind that the item has sent.</summary>
+        public int Sent(string type)
+        {
+            lock (Requests)
+                return Requests.Count(r => r.Contains("<Type>" + type + "</Type>"));
+        }
+
+        /// <summary>The user actions that the link panel keeps for the report.</summary>
+        public List<UserAction> UserActions()
+        {
+            UserDefinedEMFLink links = All<UserDefinedEMFLink>(Window).First();
+            return (List<UserAction>)typeof(UserDefinedEMFLink).GetField("m_UserActionList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(links);
+        }
+
         /// <summary>Waits until the next status reply after the current one has been shown.</summary>
         public void WaitForStatusCount(int count)
         {

@@ -54,9 +54,7 @@ namespace Agilent.Analytical.WS7890.Client
     public enum _ThresholdType
     {
         Warning,
-        Error,
-        WarningLow,
-        ErrorHigh
+        Error
     }
 
     /// <summary>Identifies one counter of one device.</summary>
