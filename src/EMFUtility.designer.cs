@@ -485,7 +485,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to About to reset &apos;{0}&apos; EMFs to zero\n\n{1}Click OK to continue..
+        ///   Looks up a localized string similar to About to reset &apos;{0}&apos; EMFs to zero\n\nClick OK to continue..
         /// </summary>
         internal static string OneClickActions_UserConfirmation {
             get {

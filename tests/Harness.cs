@@ -23,12 +23,12 @@ namespace EMFModule.Tests
         public readonly List<string> Requests = new List<string>();
 
         /// <summary>Starts the program with the given app settings and a fresh serial number.</summary>
-        public static App Start(string screen = null, string frequency = "3600", Action<InstrumentState> setup = null, bool waitForCounters = true)
+        public static App Start(string screen = null, string frequency = "3600", Action<InstrumentState> setup = null, bool waitForCounters = true, string serial = null)
         {
             SetAppSettings(screen, frequency);
             App p = new App();
             p.Instrument = new Instrument(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "InstrumentData.xml"));
-            p.Instrument.State.SerialNumber = "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            p.Instrument.State.SerialNumber = serial ?? NewSerial();
             if (setup != null)
                 setup(p.Instrument.State);
             p.Item = new EMFGenericItemUI();
@@ -37,6 +37,12 @@ namespace EMFModule.Tests
             if (waitForCounters)
                 Assert(Pump(() => p.Displays().Any()), "no counter display appeared");
             return p;
+        }
+
+        /// <summary>A serial number no settings file has been kept for.</summary>
+        public static string NewSerial()
+        {
+            return "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
         }
 
         public IEnumerable<EMFDisplay> Displays()
@@ -156,6 +162,19 @@ namespace EMFModule.Tests
                 All<Button>(f).First(x => x.Text == button).PerformClick();
             });
             return w;
+        }
+
+        /// <summary>Clicks a control (a picture button) as the user would.</summary>
+        public static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>Brings a device's tab to the front.</summary>
+        public void SelectTab(string text)
+        {
+            All<TabControl>(Window).First().SelectedTab = All<TabPage>(Window).Single(p => p.Text == text);
+            Pump(() => false, 100);
         }
 
         /// <summary>Clicks a link as the user would.</summary>
