@@ -49,6 +49,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         private EMFListHolder listHolder;
         public Dictionary<int, _EMF_MetaData> MetaData { get; set; }
         private SolidBrush BlackBrush = new SolidBrush(Color.Black);
+        // Mono's printing drops text drawn into a layout rectangle unless it is drawn unclipped.
+        private StringFormat cellFormat = (Environment.OSVersion.Platform == PlatformID.Unix) ? new StringFormat(StringFormatFlags.NoClip) : new StringFormat();
 
         public EMFReport()
         {
@@ -67,6 +69,12 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 
         void prnDocument_PrintPage(object sender, PrintPageEventArgs e)
         {
+            // Mono prints one page unit (1/100 inch) as one point; this scales the page back to
+            // hundredths of an inch, so the margin bounds below fit the paper.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                e.Graphics.ScaleTransform(72f / 100f, 72f / 100f);
+            }
             // Margins are refreshed on every page because page settings can differ between pages;
             // all layout below is relative to these bounds.
             leftMargin = e.MarginBounds.Left;
@@ -321,11 +329,11 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 
                             //Bullets
                             RectangleF rectBullets = new RectangleF(currentX + (width / 16) / 2, currentY, (width / 16), currentYReactangle);
-                            graphics.DrawString(Bullets, tableHeaderFont, BlackBrush, rectBullets);
+                            graphics.DrawString(Bullets, tableHeaderFont, BlackBrush, rectBullets, cellFormat);
 
                             //Text
                             RectangleF rect = new RectangleF(currentX + (width / 16), currentY, width - (width / 16), currentYReactangle);
-                            graphics.DrawString(msg, tableDataFont, BlackBrush, rect);
+                            graphics.DrawString(msg, tableDataFont, BlackBrush, rect, cellFormat);
 
                             printedEMFUserActionCount++;
                             i++;
@@ -382,7 +390,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             {
                 currentY += doubleLineSpacing;
                 RectangleF rect = new RectangleF(currentX, currentY, width, doubleLineSpacing);
-                graphics.DrawString(Resource.SignatureTitle, tableDataFont, BlackBrush, rect);
+                graphics.DrawString(Resource.SignatureTitle, tableDataFont, BlackBrush, rect, cellFormat);
                 // Drawn with a transparent pen, so no visible border appears; the same is true for
                 // the notes and instrument cells.
                 graphics.DrawRectangle(Pens.Transparent, Rectangle.Round(rect));
@@ -402,10 +410,10 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             if (currentY + tableDataFont.Height + doubleLineSpacing + noteStrLength.Height < bottomMargin)
             {
                 RectangleF rect = new RectangleF(currentX, currentY, width, tableDataFont.Height);
-                graphics.DrawString(reportTable.TitleKey, tabletitleFont, BlackBrush, rect);
+                graphics.DrawString(reportTable.TitleKey, tabletitleFont, BlackBrush, rect, cellFormat);
                 currentY += doubleLineSpacing;
                 RectangleF notesRect = new RectangleF(currentX, currentY, width, noteStrLength.Height);
-                graphics.DrawString(EMFHelper.Notes, tableDataFont, BlackBrush, notesRect);
+                graphics.DrawString(EMFHelper.Notes, tableDataFont, BlackBrush, notesRect, cellFormat);
                 graphics.DrawRectangle(Pens.Transparent, Rectangle.Round(notesRect));
                 // Moves down by the measured notes height rounded to an integer, so the next
                 // section starts just below the text.
@@ -514,7 +522,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     }
 
                     RectangleF InstrumentInformationReportRect = new RectangleF(currentX + j * (width / 2), currentY, width / 2, doubleLineSpacing);
-                    graphics.DrawString(InstrumentInformationData, tableDataFont, BlackBrush, InstrumentInformationReportRect);
+                    graphics.DrawString(InstrumentInformationData, tableDataFont, BlackBrush, InstrumentInformationReportRect, cellFormat);
                     graphics.DrawRectangle(Pens.Transparent, Rectangle.Round(InstrumentInformationReportRect));
                 }
                 currentY += doubleLineSpacing;
@@ -559,7 +567,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     RectangleF EmfCounterReportRectColor = new RectangleF(currentX + j * (width / 4), currentY, width / 4 + 1, lineSpacing);
                     RectangleF EmfCounterReportRect = new RectangleF(currentX + j * (width / 4) + 2, currentY + 2, width / 4, lineSpacing);
                     graphics.FillRectangle(new SolidBrush(Color.LightBlue), EmfCounterReportRectColor);
-                    graphics.DrawString(emfColumnNameHeader, tableDataFont, BlackBrush, EmfCounterReportRect);
+                    graphics.DrawString(emfColumnNameHeader, tableDataFont, BlackBrush, EmfCounterReportRect, cellFormat);
                 }
                 var recttt = new Rectangle(currentX, currentY, width, lineSpacing);
                 graphics.DrawRectangle(Pens.Black, recttt);
@@ -614,11 +622,11 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 
                             DeviceEMFName = EMFUtilityClass.getDeviceName(emfs.Id.Device_ID, emfs.Id.Device_ID_Label) + " " + EMFUtilityClass.getEMFName(emfs.Id.Device_ID, emfs.Id.EMF_ID, emfs.Id.EMF_ID_Label);
 
-                            if (emfs.Id.Type == _EMF_Type.Maintenance || emfs.Id.Type == _EMF_Type.Service)
+                            if (emfs.Id.Type == _EMF_Type.Maintenance || emfs.Id.Type == _EMF_Type.Service || emfs.Id.Type == _EMF_Type.Age || emfs.Id.Type == _EMF_Type.RunningTime)
                             {
                                 //days since
                                 string timeinText = null;
-                                if (emfs.Id.Type == _EMF_Type.Maintenance)
+                                if (emfs.Id.Type == _EMF_Type.Maintenance || emfs.Id.Type == _EMF_Type.Age)
                                 {
                                     //date
                                     uint baseSec = emfs.Value.UIntValue;
@@ -629,7 +637,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                     emfvalWithunit = TimeSpanExtention.ToReadableString(val, out timeinText);
                                     emfvalWithunit = emfvalWithunit + " " + timeinText;
                                 }
-                                else if (emfs.Id.Type == _EMF_Type.Service)
+                                else if (emfs.Id.Type == _EMF_Type.Service || emfs.Id.Type == _EMF_Type.RunningTime)
                                 {
                                     //time
                                     TimeSpan val = new TimeSpan(0, 0, 0);
@@ -662,7 +670,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                 }
 
                             }
-                            else if (emfs.Id.Type == _EMF_Type.Absolute || emfs.Id.Type == _EMF_Type.DeltaMax || emfs.Id.Type == _EMF_Type.DeltaMin)
+                            else if (emfs.Id.Type == _EMF_Type.Absolute || emfs.Id.Type == _EMF_Type.DeltaMax || emfs.Id.Type == _EMF_Type.DeltaMin
+                                || emfs.Id.Type == _EMF_Type.Counter || emfs.Id.Type == _EMF_Type.Cycle || emfs.Id.Type == _EMF_Type.Multiplier)
                             {
                                 if (emfs.Value.DoubleValueSpecified)
                                 {
@@ -770,7 +779,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                     }
                                 }
                             }
-                            else if (emfs.Id.Type == _EMF_Type.MeritMin || emfs.Id.Type == _EMF_Type.MeritMax || emfs.Id.Type == _EMF_Type.MeritOption)
+                            else if (emfs.Id.Type == _EMF_Type.MeritMin || emfs.Id.Type == _EMF_Type.MeritMax || emfs.Id.Type == _EMF_Type.MeritOption
+                                || emfs.Id.Type == _EMF_Type.TunePressure || emfs.Id.Type == _EMF_Type.TuneTemperature || emfs.Id.Type == _EMF_Type.TuneVoltage)
                             {
                                 if (emfs.Value.DoubleValueSpecified)
                                 {
@@ -903,7 +913,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                 // text rectangle is used.
                                 RectangleF EmfCounterReportRectColor = new RectangleF(currentX + j * (width / 4), currentY, width / 4, currentYReactangle);
                                 RectangleF EmfCounterReportRect = new RectangleF(currentX + j * (width / 4) + 2, currentY + 2, width / 4, currentYReactangle);
-                                graphics.DrawString(emfColumnNameHeader, tableDataFont, BlackBrush, EmfCounterReportRect);
+                                graphics.DrawString(emfColumnNameHeader, tableDataFont, BlackBrush, EmfCounterReportRect, cellFormat);
                                 i1++;
                             }
                             printedEMFs++;
