@@ -3,6 +3,18 @@ using System.Collections.Generic;
 
 namespace Agilent.Analytical.GC7890.GCLists
 {
+    internal static class DisplayNames
+    {
+        /// <summary>The name listed for an id; an unknown id as it is, a missing one as an empty string.</summary>
+        internal static string Lookup(Dictionary<string, string> names, string id)
+        {
+            if (String.IsNullOrEmpty(id))
+                return String.Empty;
+            string name;
+            return names.TryGetValue(id, out name) ? name : id;
+        }
+    }
+
     /// <summary>
     /// Display names of the device type ids that the configuration reports for inlets and
     /// detector signals.
@@ -30,10 +42,7 @@ namespace Agilent.Analytical.GC7890.GCLists
         /// </summary>
         public static string Display(string typeId)
         {
-            if (String.IsNullOrEmpty(typeId))
-                return String.Empty;
-            string name;
-            return s_Names.TryGetValue(typeId, out name) ? name : typeId;
+            return DisplayNames.Lookup(s_Names, typeId);
         }
     }
 
@@ -58,10 +67,7 @@ namespace Agilent.Analytical.GC7890.GCLists
         /// </summary>
         public static string Display(string valveType)
         {
-            if (String.IsNullOrEmpty(valveType))
-                return String.Empty;
-            string name;
-            return s_Names.TryGetValue(valveType, out name) ? name : valveType;
+            return DisplayNames.Lookup(s_Names, valveType);
         }
     }
 }
