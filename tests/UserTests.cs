@@ -114,9 +114,8 @@ namespace EMFModule.Tests
                     App.Click(frontInlet);
                     Assert.Contains("Front inlet", ok.Texts.Single());
                 }
-                Assert.True(App.Pump(() => app.Sent("EMFReset") == 3));
-                Assert.Equal(0, Value(app, "1", "1"));
-                Assert.Equal(0, Value(app, "1", "2"));
+                // Each request is sent on its own thread: wait until the instrument has applied them.
+                Assert.True(App.Pump(() => app.Sent("EMFReset") == 3 && Value(app, "1", "1") == 0 && Value(app, "1", "2") == 0));
                 Assert.Equal(20, Value(app, "2", "1"));
             }
         }
@@ -137,9 +136,7 @@ namespace EMFModule.Tests
                 App.Named<Button>(select, "Ok").PerformClick();
 
                 App.Click(custom);
-                Assert.True(App.Pump(() => app.Sent("EMFReset") == 2));
-                Assert.Equal(0, Value(app, "29", "2"));
-                Assert.Equal(0, Value(app, "2", "3"));
+                Assert.True(App.Pump(() => app.Sent("EMFReset") == 2 && Value(app, "29", "2") == 0 && Value(app, "2", "3") == 0));
                 Assert.Equal(150, Value(app, "1", "1"));
             }
             using (App app = App.Start(serial: serial))
