@@ -811,7 +811,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 // Currently considering only age and running time to have special handling
                 case _EMF_Type.Age:
                     if ((EMF.MetaData != null) && (EMF.MetaData.MaxValue != null) && (EMF.MetaData.MaxValue.IntValueSpecified)
-                        && valueArg.IntValue > EMF.MetaData.MaxValue.IntValue)
+                        && valueArg.UIntValue > EMF.MetaData.MaxValue.IntValue)
                     {
                         // MaxValue is in seconds here and is shown in whole days. Integer division
                         // truncates, so 2592000 shows 30 and 100000 shows 1.
@@ -822,7 +822,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         return;
                     }
                     if ((EMF.MetaData != null) && (EMF.MetaData.MinValue != null) && (EMF.MetaData.MinValue.IntValueSpecified)
-                        && valueArg.IntValue < EMF.MetaData.MinValue.IntValue)
+                        && valueArg.UIntValue < EMF.MetaData.MinValue.IntValue)
                     {
                         // The minimum is shown in whole minutes after truncation, so 90 seconds
                         // shows as 1.
@@ -835,7 +835,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     break;
                 case _EMF_Type.RunningTime:
                     if ((EMF.MetaData != null) && (EMF.MetaData.MaxValue != null) && (EMF.MetaData.MaxValue.IntValueSpecified)
-                        && valueArg.IntValue > EMF.MetaData.MaxValue.IntValue)
+                        && valueArg.UIntValue > EMF.MetaData.MaxValue.IntValue)
                     {
                         // The running-time maximum is shown in whole hours, so 7200 seconds gives
                         // 2 and 5399 gives 1.
@@ -846,7 +846,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         return;
                     }
                     if ((EMF.MetaData != null) && (EMF.MetaData.MinValue != null) && (EMF.MetaData.MinValue.IntValueSpecified)
-                        && valueArg.IntValue < EMF.MetaData.MinValue.IntValue)
+                        && valueArg.UIntValue < EMF.MetaData.MinValue.IntValue)
                     {
                         string retValue = string.Format(EMFUtility.LimitValueLessThanMin, EMF.MetaData.MinValue.IntValue / 60, EMFUtility.Minutes);
                         DialogResult result = MessageBox.Show(retValue, EMFUtility.Error, MessageBoxButtons.OK);
@@ -923,7 +923,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         /// </summary>
         private void ResetEMFBtn_Click(object sender, EventArgs e)
         {
-            DialogResult result = MessageBox.Show(EMFUtility.EMFResetConfirmation, EMFUtility.QuestionCaption, MessageBoxButtons.OKCancel);
+            DialogResult result = MessageBox.Show(String.Format(EMFUtility.EMFResetConfirmation, EMF.EMFName()), EMFUtility.QuestionCaption, MessageBoxButtons.OKCancel);
             if (result == DialogResult.OK && this.ResetEMFRequest != null)
             {
                 ResetEMFRequest(EMF.Id, EMF.Value);

@@ -299,6 +299,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 switch (this.Id.Type)
                 {
                     case _EMF_Type.Counter:
+                    case _EMF_Type.Cycle:
+                    case _EMF_Type.Multiplier:
                         if (this.Value.IntValueSpecified == true && this.WarningThreshold.Value.IntValueSpecified == true)
                         {
                             // For counters the threshold is an upper limit. A value beyond it is
@@ -314,6 +316,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         break;
 
                     case _EMF_Type.Date:
+                    case _EMF_Type.Age:
                         if (this.Value.IntValueSpecified == true && this.WarningThreshold.Value.IntValueSpecified == true)
                         {
                             // Calculate the Elapsed time since reset first.
@@ -333,6 +336,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         break;
 
                     case _EMF_Type.TimeSpan:
+                    case _EMF_Type.RunningTime:
                         if (this.Value.IntValueSpecified == true && this.WarningThreshold.Value.IntValueSpecified == true)
                         {
                             if (this.WarningThreshold.Value.IntValue < this.Value.IntValue && !this.WarningThreshold.Due)
@@ -341,6 +345,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         break;
 
                     case _EMF_Type.Scalar:
+                    case _EMF_Type.TunePressure:
+                    case _EMF_Type.TuneTemperature:
+                    case _EMF_Type.TuneVoltage:
                         if (this.Value.IntValueSpecified == true && this.WarningThreshold.Value.IntValueSpecified == true)
                         {
                             if (this.WarningThreshold.Value.IntValue < this.Value.IntValue && !this.WarningThreshold.Due)
@@ -369,6 +376,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 switch (this.Id.Type)
                 {
                     case _EMF_Type.Counter:
+                    case _EMF_Type.Cycle:
+                    case _EMF_Type.Multiplier:
                         if (this.Value.IntValueSpecified == true && this.ErrorThreshold.Value.IntValueSpecified == true)
                         {
                             if (this.ErrorThreshold.Value.IntValue < this.Value.IntValue && !this.ErrorThreshold.Due)
@@ -382,6 +391,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         break;
 
                     case _EMF_Type.Date:
+                    case _EMF_Type.Age:
                         if (this.Value.IntValueSpecified == true && this.ErrorThreshold.Value.IntValueSpecified == true)
                         {
                             // Calculate the Elapsed time since reset first.
@@ -394,6 +404,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         break;
 
                     case _EMF_Type.TimeSpan:
+                    case _EMF_Type.RunningTime:
                         if (this.Value.IntValueSpecified == true && this.ErrorThreshold.Value.IntValueSpecified == true)
                         {
                             if (this.ErrorThreshold.Value.IntValue < this.Value.IntValue && !this.ErrorThreshold.Due)
@@ -402,6 +413,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         break;
 
                     case _EMF_Type.Scalar:
+                    case _EMF_Type.TunePressure:
+                    case _EMF_Type.TuneTemperature:
+                    case _EMF_Type.TuneVoltage:
                         if (this.Value.IntValueSpecified == true && this.ErrorThreshold.Value.IntValueSpecified == true)
                         {
                             if (this.ErrorThreshold.Value.IntValue < this.Value.IntValue && !this.ErrorThreshold.Due)
@@ -431,6 +445,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 switch (this.Id.Type)
                 {
                     case _EMF_Type.Counter:
+                    case _EMF_Type.Cycle:
+                    case _EMF_Type.Multiplier:
                     case _EMF_Type.Readings:
                         // Value is either Int or Double
                         if (this.Value != null)
@@ -446,6 +462,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         break;
 
                     case _EMF_Type.Date:
+                    case _EMF_Type.Age:
                         // Value is Int representing a DateTime (in UTC, in seconds)
                         // What we need to return is an Int representing TimeSpan in seconds.
                         if (this.Value != null && this.Value.IntValueSpecified == true)
@@ -471,6 +488,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         break;
 
                     case _EMF_Type.TimeSpan:
+                    case _EMF_Type.RunningTime:
                         // Value is Int representing TimeSpan.
                         if(this.Value != null)
                         {
@@ -484,6 +502,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         break;
 
                     case _EMF_Type.Scalar:
+                    case _EMF_Type.TunePressure:
+                    case _EMF_Type.TuneTemperature:
+                    case _EMF_Type.TuneVoltage:
                     case _EMF_Type.Timer:
                         if (this.Value != null && this.Value.IntValueSpecified == true)
                             return this.Value.IntValue;
@@ -553,6 +574,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 switch (this.Id.Type)
                 {
                     case _EMF_Type.Counter:
+                    case _EMF_Type.Cycle:
+                    case _EMF_Type.Multiplier:
                         if (this.ErrorThreshold != null && this.ErrorThreshold.Enable == true && this.ErrorThreshold.Value != null)
                         {
                             // if the error threshold is enabled, return the error threshold value
@@ -602,6 +625,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         break;
 
                     case _EMF_Type.Date:
+                    case _EMF_Type.Age:
                         // Value is Int representing a DateTime (in UTC, in seconds)
                         // What we need to return is an Int representing TimeSpan in seconds.
                         if (this.ErrorThreshold != null && this.ErrorThreshold.Enable == true && this.ErrorThreshold.Value != null)
@@ -656,6 +680,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         break;
 
                     case _EMF_Type.TimeSpan:
+                    case _EMF_Type.RunningTime:
                         // Value is Int representing TimeSpan.
                         if (this.ErrorThreshold != null && this.ErrorThreshold.Enable == true && this.ErrorThreshold.Value != null)
                         {
@@ -690,6 +715,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         break;
 
                     case _EMF_Type.Scalar:
+                    case _EMF_Type.TunePressure:
+                    case _EMF_Type.TuneTemperature:
+                    case _EMF_Type.TuneVoltage:
                     case _EMF_Type.Timer:
                         /* if e.Type was Timer, it means, Enable = True, IntValue = 0, and DoubleValue = 0.
                          * So, we can not use any of these values. We have to rely on ErrorThreshold value.

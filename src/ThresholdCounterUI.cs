@@ -322,7 +322,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         }
                         catch (OverflowException)
                         {
-                            MessageBox.Show(EMFUtility.LimitValueTooLarge, EMFUtility.Error, MessageBoxButtons.OK);
+                            MessageBox.Show(String.Format(EMFUtility.LimitValueTooLarge, this.ThresholdValueText.Text), EMFUtility.Error, MessageBoxButtons.OK);
                             return;
                         }
                         // Here int is tested before double, the reverse of the EnableClick branch.

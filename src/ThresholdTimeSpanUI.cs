@@ -35,9 +35,10 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             if ((m_ParentEMF.Id.EMF_ID == "13") && (m_ParentEMF.Id.Device_ID == "3" || m_ParentEMF.Id.Device_ID == "4" || m_ParentEMF.Id.Device_ID == "5" || m_ParentEMF.Id.Device_ID == "6"))
             {
 
-                // No SelectedIndex is set here, so the selection stays at -1, and
-                // raiseSetThresholdEvent reads that as hours.
+                // The one entry, hours, is selected at index 0, which raiseSetThresholdEvent
+                // reads as hours for this counter.
                 this.TimeUnitlistbox.Items.Add(EMFUtility.Hours);
+                this.TimeUnitlistbox.SelectedIndex = 0;
             }
             else
             {
@@ -146,8 +147,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 int additionDays = 0;
                 int additionWeeks = 0;
                 int additionMonths = 0;
-                // Index -1 means no unit is selected, which is the starting state of the
-                // hours-only list. It is counted as hours, like index 3.
+                // Index -1 means no unit is selected. It is counted as hours, like index 3.
                 switch (this.TimeUnitlistbox.SelectedIndex)
                 {
                     case 0:

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Agilent.Analytical.GC7890;
@@ -53,12 +54,45 @@ namespace EMFModule.Tests
                 App.Named<Button>(age, "set_button").PerformClick();
                 Assert.True(App.Pump(() => app.Display("Liner Age").EMF.WarningThreshold.Value.UIntValue == 10 * 86400));
 
+                // 1200 days is past the counter's maximum of 1095 days: the message, and nothing is sent.
+                ThresholdAgeUI ageError = Editor<ThresholdAgeUI>(app.Display("Liner Age"), _ThresholdType.Error);
+                App.Named<NumericUpDown>(ageError, "DaysCtrl").Value = 1200;
+                using (Watcher ok = App.Answer("OK"))
+                {
+                    App.Named<Button>(ageError, "set_button").PerformClick();
+                    Assert.Equal(new[] { string.Format(StartTests.Text("LimitValueGreaterThanMax"), 1095, StartTests.Text("Days")) }, ok.Texts);
+                }
+                Assert.Equal(0, app.Sent("SetEMFErrorThreshold"));
+
+                // The hours-only editor of Bead On sends the hours that are typed.
+                app.SelectTab("Front detector");
+                ThresholdTimeSpanUI beadOn = Editor<ThresholdTimeSpanUI>(app.Expand("Bead On"), _ThresholdType.Warning);
+                App.Named<NumericUpDown>(beadOn, "HoursCtrl").Value = 20;
+                App.Named<Button>(beadOn, "set_button").PerformClick();
+                Assert.True(App.Pump(() => Record(app, "3", "13").Counter.WarningThreshold.Value.UIntValue == 20 * 3600));
+
                 App.All<TabControl>(app.Window).First().SelectedTab = App.All<TabPage>(app.Window).Single(p => p.Text == "Column 1");
                 ThresholdTimeSpanUI onTime = Editor<ThresholdTimeSpanUI>(app.Expand("On time"), _ThresholdType.Warning);
                 App.Named<CheckBox>(onTime, "ThresholdEnable").Checked = true;
                 // Enabling starts the warning 20% below the enabled error threshold.
                 Assert.True(App.Pump(() => app.Display("On time").EMF.WarningThreshold.Enable));
                 Assert.Equal(3600000u - 3600000u / 100 * 20, Record(app, "21", "8").Counter.WarningThreshold.Value.UIntValue);
+            }
+        }
+
+        [Fact]
+        public void DueAgeAndCycleCountersTurnYellowAndRed()
+        {
+            uint now = (uint)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+            using (App app = App.Start(setup: s =>
+            {
+                s.Counters.Single(c => c.Counter.Id.EMF_ID_Label == "Liner Age").Counter.Value.UIntValue = now - 40 * 86400;
+                s.Counters.Single(c => c.Counter.Id.EMF_ID_Label == "Oven Cycles").Counter.Value.IntValue = 1200;
+            }))
+            {
+                Assert.Equal(Color.Yellow, App.Named<EMFProgressBar>(app.Display("Liner Age"), "EMFValueProgressBar").ProgressBarColor);
+                app.SelectTab("Column 2");
+                Assert.Equal(Color.Red, App.Named<EMFProgressBar>(app.Display("Oven Cycles"), "EMFValueProgressBar").ProgressBarColor);
             }
         }
 
@@ -121,7 +155,7 @@ namespace EMFModule.Tests
                 using (Watcher ok = App.Answer("OK"))
                 {
                     reset.PerformClick();
-                    Assert.Equal(new[] { StartTests.Text("EMFResetConfirmation") }, ok.Texts);
+                    Assert.Equal(new[] { string.Format(StartTests.Text("EMFResetConfirmation"), "Septum Injections") }, ok.Texts);
                 }
                 Assert.True(App.Pump(() => App.Named<Label>(app.Display("Septum Injections"), "EMFValueLabel").Text == "0"));
                 Assert.Contains("150", app.UserActions().Last().ReportString());
