@@ -49,7 +49,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         private EMFListHolder listHolder;
         public Dictionary<int, _EMF_MetaData> MetaData { get; set; }
         private SolidBrush BlackBrush = new SolidBrush(Color.Black);
-        // Mono's printing drops text drawn into a layout rectangle unless it is drawn unclipped.
+        // On Unix the text of a cell is drawn unclipped; on Windows it is clipped to its rectangle.
         private StringFormat cellFormat = (Environment.OSVersion.Platform == PlatformID.Unix) ? new StringFormat(StringFormatFlags.NoClip) : new StringFormat();
 
         public EMFReport()
@@ -69,10 +69,14 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 
         void prnDocument_PrintPage(object sender, PrintPageEventArgs e)
         {
-            // Mono prints one page unit (1/100 inch) as one point; this scales the page back to
-            // hundredths of an inch, so the margin bounds below fit the paper.
+            // Mono reuses one Graphics for every page and draws text in points but lines and fills in
+            // page units (1/100 inch). On each page this sets the page unit to points and the scale
+            // from hundredths of an inch to points anew, so text, lines and fills come out at one
+            // scale and the margin bounds below fit the paper.
             if (Environment.OSVersion.Platform == PlatformID.Unix)
             {
+                e.Graphics.ResetTransform();
+                e.Graphics.PageUnit = GraphicsUnit.Point;
                 e.Graphics.ScaleTransform(72f / 100f, 72f / 100f);
             }
             // Margins are refreshed on every page because page settings can differ between pages;
@@ -690,9 +694,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                     emfvalWithunit = emfs.Value.StringValue;
                                 }
 
-                                // The dictionary indexer throws if MetaData has no entry for this
-                                // device and counter pair. It is null unless the caller sets it.
-                                metaData = MetaData[EMFWrapper.generateHashCode(emfs.Id.Device_ID, emfs.Id.EMF_ID)];
+                                // metaData is null if MetaData has no entry for this device and
+                                // counter pair. MetaData is null unless the caller sets it.
+                                MetaData.TryGetValue(EMFWrapper.generateHashCode(emfs.Id.Device_ID, emfs.Id.EMF_ID), out metaData);
                                 if (metaData != null)
                                 {
                                     if (!string.IsNullOrEmpty(metaData.Units))
@@ -732,7 +736,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                         emfWarningThresholdWithunit = emfs.Value.StringValue;
                                     }
 
-                                    metaData = MetaData[EMFWrapper.generateHashCode(emfs.Id.Device_ID, emfs.Id.EMF_ID)];
+                                    MetaData.TryGetValue(EMFWrapper.generateHashCode(emfs.Id.Device_ID, emfs.Id.EMF_ID), out metaData);
                                     if (metaData != null)
                                     {
                                         if (!string.IsNullOrEmpty(metaData.Units))
@@ -765,7 +769,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                     {
                                         emfErrorThresholdWithunit = emfs.Value.StringValue;
                                     }
-                                    metaData = MetaData[EMFWrapper.generateHashCode(emfs.Id.Device_ID, emfs.Id.EMF_ID)];
+                                    MetaData.TryGetValue(EMFWrapper.generateHashCode(emfs.Id.Device_ID, emfs.Id.EMF_ID), out metaData);
                                     if (metaData != null)
                                     {
                                         if (!string.IsNullOrEmpty(metaData.Units))
@@ -798,7 +802,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                 {
                                     emfvalWithunit = emfs.Value.StringValue;
                                 }
-                                metaData = MetaData[EMFWrapper.generateHashCode(emfs.Id.Device_ID, emfs.Id.EMF_ID)];
+                                MetaData.TryGetValue(EMFWrapper.generateHashCode(emfs.Id.Device_ID, emfs.Id.EMF_ID), out metaData);
                                 if (metaData != null && !string.IsNullOrEmpty(metaData.Units))
                                 {
                                     emfvalWithunit = emfvalWithunit + " " + metaData.Units;
@@ -823,7 +827,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                     {
                                         emfWarningThresholdWithunit = emfs.Value.StringValue;
                                     }
-                                    metaData = MetaData[EMFWrapper.generateHashCode(emfs.Id.Device_ID, emfs.Id.EMF_ID)];
+                                    MetaData.TryGetValue(EMFWrapper.generateHashCode(emfs.Id.Device_ID, emfs.Id.EMF_ID), out metaData);
                                     if (metaData != null && !string.IsNullOrEmpty(metaData.Units))
                                     {
                                         emfWarningThresholdWithunit = emfWarningThresholdWithunit + " " + metaData.Units;
@@ -849,7 +853,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                     {
                                         emfErrorThresholdWithunit = emfs.Value.StringValue;
                                     }
-                                    metaData = MetaData[EMFWrapper.generateHashCode(emfs.Id.Device_ID, emfs.Id.EMF_ID)];
+                                    MetaData.TryGetValue(EMFWrapper.generateHashCode(emfs.Id.Device_ID, emfs.Id.EMF_ID), out metaData);
                                     if (metaData != null && !string.IsNullOrEmpty(metaData.Units))
                                     {
                                         emfErrorThresholdWithunit = emfErrorThresholdWithunit + " " + metaData.Units;

@@ -2,7 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using Agilent.Analytical.GC7890;
+using EMFHost;
 using Xunit;
 
 namespace EMFModule.Tests
@@ -12,8 +15,8 @@ namespace EMFModule.Tests
     {
         private static readonly string PdfFolder = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
 
-        /// <summary>Prints through the notes dialog with the given choices; returns the printed text, or null.</summary>
-        internal static string Print(App app, string option, string notes)
+        /// <summary>Prints through the notes dialog with the given choices; returns the printed text in the given pdftotext format, or null.</summary>
+        internal static string Print(App app, string option, string notes, string format = "-layout")
         {
             DateTime before = DateTime.Now.AddSeconds(-1);
             using (new Watcher("EMFNotes", dialog =>
@@ -33,7 +36,7 @@ namespace EMFModule.Tests
             App.Pump(() => (pdf = Directory.Exists(PdfFolder) ? Directory.GetFiles(PdfFolder, "*.pdf").FirstOrDefault(f => File.GetLastWriteTime(f) >= before && new FileInfo(f).Length > 0) : null) != null, 30000);
             Assert.NotNull(pdf);
             App.Pump(() => false, 500);
-            Process text = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+            Process text = Process.Start(new ProcessStartInfo("pdftotext", format + " \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
             string printed = text.StandardOutput.ReadToEnd();
             text.WaitForExit();
             File.Delete(pdf);
@@ -103,6 +106,42 @@ namespace EMFModule.Tests
                 Assert.DoesNotContain("Note line 1", pages[0]);
                 Assert.Contains("Note line 40", pages[1]);
                 Assert.Contains("Signature", pages[1]);
+            }
+        }
+
+        [Fact]
+        public void EveryPageOfAThreePageReportIsPrintedAtOneScale()
+        {
+            using (App app = App.Start(setup: s =>
+            {
+                for (int i = 100; i < 145; i++)
+                {
+                    CounterRecord copy = s.Counters[1].PutToXml().GetFromXml<CounterRecord>();
+                    copy.Counter.Id.EMF_ID = copy.MetaData.ID.EMF_ID = i.ToString();
+                    s.Counters.Add(copy);
+                }
+            }))
+            {
+                string[] x = Regex.Matches(Print(app, "optionEMF", "", "-bbox"), "xMin=\"([0-9.]+)\"[^>]*>Name<").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+                Assert.Equal(new[] { x[0], x[0], x[0] }, x);
+            }
+        }
+
+        [Fact]
+        public void PrintsACounterTheUserAdded()
+        {
+            using (App app = App.Start())
+            {
+                using (new Watcher("AddUserDefEMFUI", add =>
+                {
+                    App.Named<TextBox>(add, "EMFNameText").Text = "Wash";
+                    App.Named<Button>(add, "AddButton").PerformClick();
+                }))
+                {
+                    App.Click(App.Named<LinkLabel>(app.Window, "AddEMF_Lable"));
+                    Assert.True(App.Pump(() => App.All<TabPage>(app.Window).Any(p => p.Text == "User defined")));
+                }
+                Assert.Matches(@"Wash\s+0", Print(app, "optionEMF", ""));
             }
         }
     }
