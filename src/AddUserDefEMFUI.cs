@@ -315,6 +315,15 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace {
          // Raised when the user presses F1 while the dialog has focus.
          Agilent.Analytical.GC7890.HelpInfo.ShowDriverHelp("EMF/Add_a_new_user_defined_EMF.htm");
       }
+
+      // Mono raises HelpRequested on the focused control alone; Windows passes it up to this screen.
+      protected override bool ProcessCmdKey(ref Message msg, Keys keyData) {
+         if (keyData == Keys.F1 && Environment.OSVersion.Platform == PlatformID.Unix) {
+            OnHelpRequested(new HelpEventArgs(MousePosition));
+            return true;
+         }
+         return base.ProcessCmdKey(ref msg, keyData);
+      }
       #endregion
    }
 }

@@ -99,6 +99,17 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         {
             HelpInfo.ShowDriverHelp("EMF/Custom_EMF_Reset.htm");
         }
+
+        // Mono raises HelpRequested on the focused control alone; Windows passes it up to this screen.
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData == Keys.F1 && Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                OnHelpRequested(new HelpEventArgs(MousePosition));
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
         
         #endregion
     }

@@ -81,6 +81,17 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             HelpInfo.ShowDriverHelp("EMF/Printing_Notes.htm");
         }
 
+        // Mono raises HelpRequested on the focused control alone; Windows passes it up to this screen.
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData == Keys.F1 && Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                OnHelpRequested(new HelpEventArgs(MousePosition));
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+
         #region Properties
 
         /// <summary>

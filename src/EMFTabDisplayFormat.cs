@@ -1685,6 +1685,17 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         {
             HelpInfo.ShowDriverHelp("EMF/EMF.htm");
         }
+
+        // Mono raises HelpRequested on the focused control alone; Windows passes it up to this screen.
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData == Keys.F1 && Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                OnHelpRequested(new HelpEventArgs(MousePosition));
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
         #region dispose and init
         /// <summary> 
         /// Clean up any resources being used.

@@ -149,6 +149,17 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             // F1 anywhere on the dialog opens the driver help at the display options page.
             Agilent.Analytical.GC7890.HelpInfo.ShowDriverHelp("EMF/Display_Options.htm");
         }
+
+        // Mono raises HelpRequested on the focused control alone; Windows passes it up to this screen.
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData == Keys.F1 && Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                OnHelpRequested(new HelpEventArgs(MousePosition));
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
         #endregion
     }
 }

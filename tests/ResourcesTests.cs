@@ -111,7 +111,9 @@ namespace EMFModule.Tests
             try
             {
                 EMFNotesHelp();
-                Control[] screens = { new EMFTabDisplayFormat(), new OptionsScreen(), new CustomEMFSelect(new List<_EMF_ID_Type>()), new AddUserDefEMFUI() };
+                using (App app = App.Start())
+                    PressF1(App.All<EMFTabDisplayFormat>(app.Window).First());
+                Control[] screens = { new OptionsScreen(), new CustomEMFSelect(new List<_EMF_ID_Type>()), new AddUserDefEMFUI() };
                 foreach (Control screen in screens)
                 {
                     PressF1(screen);
@@ -130,10 +132,17 @@ namespace EMFModule.Tests
             }
         }
 
+        /// <summary>
+        /// Gives the focus to a control inside the screen and presses F1 on it: the key-down message takes the
+        /// message loop's path, which hands it to the focused control before dispatching it.
+        /// </summary>
         private static void PressF1(Control screen)
         {
-            typeof(Control).GetMethod("OnHelpRequested", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(screen, new object[] { new HelpEventArgs(System.Drawing.Point.Empty) });
+            screen.FindForm().Show();
+            Control focused = App.All<Control>(screen).First(c => c.CanSelect);
+            focused.Select();
+            Message keyDown = Message.Create(focused.Handle, 0x100, (IntPtr)Keys.F1, IntPtr.Zero);
+            focused.PreProcessControlMessage(ref keyDown);
         }
 
         private static void EMFNotesHelp()
