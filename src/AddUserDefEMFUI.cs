@@ -217,7 +217,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace {
             PrimaryEMFListBox.Items.Add(ae);
          }
 
-         PrimaryCntrList ab1 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Back_Injector_Counter);
+         PrimaryCntrList ab1 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Front_Injector_Counter);
          PrimaryEMFListBox.Items.Add(ab1);
 
          PrimaryCntrList ab2 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Back_Injector_Counter);

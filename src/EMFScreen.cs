@@ -265,10 +265,11 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                      {
                         continue;
                      }
-                     // Threshold edits made on a display are passed on through this screen's own
-                     // events.
+                     // Threshold edits and reset requests made on a display are passed on through
+                     // this screen's own events.
                      emfdispObj.setErrorThreshold += new SetThresholdDelg(HandleSetErrorThresholdDelg);
                      emfdispObj.setWarningThreshold += new SetThresholdDelg(HandleSetWarningThresholdDelg);
+                     emfdispObj.ResetEMFRequest += new ResetEMFRequest(HandleResetEMFRequest);
 
                      //track all that we're doing
                      m_EMFControlDict.Add(emfwrap, emfdispObj); //e.g. copy the new emf display object into the dictionary of existing display objects
@@ -353,6 +354,14 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
          if (setErrorThreshold != null)
          {
             setErrorThreshold(arg);
+         }
+      }
+
+      public void HandleResetEMFRequest(_EMF_ID_Type emfIDArg, _EMF_ValueType ValueArg)
+      {
+         if (ResetEMFRequest != null)
+         {
+            ResetEMFRequest(emfIDArg, ValueArg);
          }
       }
 

@@ -1305,7 +1305,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         }
 
         /// <summary>
-        /// A null list means "every EMF currently displayed on dev_ID's panel". A null list with
+        /// A null list means "every EMF of dev_ID currently displayed on its panel". A null list with
         /// Device_Enum.Nothing, or a device without a panel, does nothing and requests no refresh.
         /// An empty list requests only the refresh.
         /// </summary>
@@ -1639,8 +1639,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 
         /// <summary>
         /// Returns null when there is no panel for the device, and an empty list when the panel
-        /// holds no displays. Only EMFDisplay controls count, so the user-defined link and the
-        /// one-click control are skipped.
+        /// holds no displays of the device. Only EMFDisplay controls of dev_ID count, so the
+        /// user-defined link, the one-click control and, in single-tab mode, the other devices'
+        /// displays on the shared panel are skipped.
         /// </summary>
         private List<_EMF_ID_Type> GetEMFsForDevice(Device_Enum dev_ID)
         {
@@ -1669,7 +1670,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 if (c is EMFDisplay)
                 {
                     EMFWrapper ew = ((EMFDisplay)c).EMF;
-                    ret.Add(ew.Id);
+                    if ((Device_Enum)Enum.Parse(typeof(Device_Enum), ew.Id.Device_ID) == dev_ID)
+                        ret.Add(ew.Id);
                 }
             }
 

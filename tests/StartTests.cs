@@ -54,6 +54,21 @@ namespace EMFModule.Tests
         }
 
         [Fact]
+        public void EMFScreenResetsAfterConfirmation()
+        {
+            using (App app = App.Start("EMFScreen", frequency: "1"))
+            {
+                Button reset = App.Named<Button>(app.Expand("Septum Injections"), "ResetEMFBtn");
+                using (App.Answer("Cancel"))
+                    reset.PerformClick();
+                using (App.Answer("OK"))
+                    reset.PerformClick();
+                Assert.True(App.Pump(() => App.Named<Label>(app.Display("Septum Injections"), "EMFValueLabel").Text == "0"));
+                Assert.Equal(1, app.Sent("EMFReset"));
+            }
+        }
+
+        [Fact]
         public void OfflineInstrumentGivesTheWaitingText()
         {
             using (App app = App.Start(setup: s => s.Online = false, waitForCounters: false))

@@ -121,6 +121,30 @@ namespace EMFModule.Tests
         }
 
         [Fact]
+        public void OneClickInSingleTabModeResetsOnlyThatDevice()
+        {
+            string serial = App.NewSerial();
+            using (App app = App.Start(serial: serial))
+            using (new Watcher("OptionsScreen", options =>
+            {
+                App.Named<CheckBox>(options, "SingleTabDisplay").Checked = true;
+                App.Named<Button>(options, "OkButton").PerformClick();
+            }))
+            {
+                App.Click(App.Named<LinkLabel>(app.Window, "OptionsLinkLabel"));
+            }
+            using (App app = App.Start(serial: serial))
+            {
+                using (App.Answer("OK"))
+                    App.Click(App.Named<PictureBox>(app.Window, "frontInlet"));
+                Assert.True(App.Pump(() => Value(app, "1", "1") == 0 && Value(app, "1", "2") == 0));
+                App.Pump(() => false, 500);
+                Assert.Equal(3, app.Sent("EMFReset"));
+                Assert.Equal(20, Value(app, "2", "1"));
+            }
+        }
+
+        [Fact]
         public void CustomButtonResetsTheChosenSet()
         {
             string serial = App.NewSerial();

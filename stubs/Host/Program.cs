@@ -37,8 +37,12 @@ namespace EMFHost
             {
                 window = new Form();
                 window.ClientSize = new System.Drawing.Size(820, 500);
+                // A control that sizes itself to its content (EMFScreen) keeps its size, and the
+                // window scrolls when it is larger; any other control fills the window.
+                window.AutoScroll = true;
                 Control shown = (Control)control;
-                shown.Dock = DockStyle.Fill;
+                if (!shown.AutoSize)
+                    shown.Dock = DockStyle.Fill;
                 window.Controls.Add(shown);
                 window.Show();
             }
