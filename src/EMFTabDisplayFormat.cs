@@ -452,16 +452,18 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 
                                         if (component != null)
                                         {
+                                            bool linkInPanel = m_udemf.Parent == component.EMFListLayout;
                                             if (component.EMFListLayout.InvokeRequired)
                                             {
                                                 AddControlToFlowPanelDelegate threadMethodAdd = new AddControlToFlowPanelDelegate(this.AddControlToFlowPanel);
                                                 RemoveControlFromFlowPanelDelegate threadMethodRemove = new RemoveControlFromFlowPanelDelegate(this.RemoveControlFromFlowPanel);
                                                 // Same order as the direct branch below: take the
                                                 // link out, add the display, then put the link back
-                                                // so it stays last.
+                                                // so it stays last, if it was in this panel.
                                                 this.Invoke(threadMethodRemove, m_udemf, component.EMFListLayout);
                                                 this.Invoke(threadMethodAdd, ed, component.EMFListLayout);
-                                                this.Invoke(threadMethodAdd, m_udemf, component.EMFListLayout);
+                                                if (linkInPanel)
+                                                    this.Invoke(threadMethodAdd, m_udemf, component.EMFListLayout);
                                             }
                                             else
                                             {
@@ -471,9 +473,13 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                                 // control already in the panel; without the removal
                                                 // the link would not move and would end up before
                                                 // the new entry. This keeps it last in the flow
-                                                // order.
+                                                // order. It is put back only into the panel it was
+                                                // taken out of: a control has one parent, so adding
+                                                // it here otherwise would take it off the tab the
+                                                // user is on.
                                                 AddControlToFlowPanel(ed, component.EMFListLayout);
-                                                AddControlToFlowPanel(m_udemf, component.EMFListLayout);
+                                                if (linkInPanel)
+                                                    AddControlToFlowPanel(m_udemf, component.EMFListLayout);
                                             }
 
                                             tsEMF.TraceEvent(TraceEventType.Verbose, 0, "New EMF discovered - " + ew.ToString());

@@ -56,6 +56,24 @@ namespace EMFModule.Tests
         }
 
         [Fact]
+        public void AddingACounterKeepsTheSelectedTabAndItsLinks()
+        {
+            using (App app = App.Start())
+            {
+                app.SelectTab("Column 2");
+                App.Click(App.Named<LinkLabel>(app.Window, "AddEMF_Lable"));
+                Form add = OpenForm("AddUserDefEMFUI");
+                App.Named<TextBox>(add, "EMFNameText").Text = "Column wash";
+                App.Named<Button>(add, "AddButton").PerformClick();
+                Assert.True(App.Pump(() => App.All<TabPage>(app.Window).Any(p => p.Text == "User defined")));
+                TabPage selected = App.All<TabControl>(app.Window).First().SelectedTab;
+                Assert.Equal("Column 2", selected.Text);
+                Assert.Single(App.All<EMFDisplay>(selected), d => d.EMF.EMFName() == "Oven Cycles");
+                Assert.Single(App.All<UserDefinedEMFLink>(selected));
+            }
+        }
+
+        [Fact]
         public void HiddenCountersStayHiddenUntilShowAll()
         {
             string serial = App.NewSerial();
