@@ -477,7 +477,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     case _EMF_Type.Cycle:
                     case _EMF_Type.Multiplier:
                         EMFValueLabel.Text = EMF.Value.IntValue.ToString();
-                        Font fontForItalicUI = new Font(EMF_Unit_label.Font.FontFamily, EMF_Unit_label.Font.Size, FontStyle.Italic);
+                        Font fontForItalicUI = EMF_Unit_label.Font.Italic ? EMF_Unit_label.Font : new Font(EMF_Unit_label.Font.FontFamily, EMF_Unit_label.Font.Size, FontStyle.Italic);
                         EMF_Unit_label.Font = fontForItalicUI;
                         // Counter types with no units in metadata fall back to the injection unit.
                         // Tune types fall back to Unspecified instead.
@@ -512,7 +512,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                             if (null != emfValueString)
                             {
                                 EMF_Unit_label.Text = emfValueString;
-                                fontForItalicUI = new Font(EMF_Unit_label.Font.FontFamily, EMF_Unit_label.Font.Size, FontStyle.Italic);
+                                fontForItalicUI = EMF_Unit_label.Font.Italic ? EMF_Unit_label.Font : new Font(EMF_Unit_label.Font.FontFamily, EMF_Unit_label.Font.Size, FontStyle.Italic);
                                 EMF_Unit_label.Font = fontForItalicUI;
                             }
                             else
@@ -546,7 +546,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                             if (null != emfValueString)
                             {
                                 EMF_Unit_label.Text = emfValueString;
-                                fontForItalicUI = new Font(EMF_Unit_label.Font.FontFamily, EMF_Unit_label.Font.Size, FontStyle.Italic);
+                                fontForItalicUI = EMF_Unit_label.Font.Italic ? EMF_Unit_label.Font : new Font(EMF_Unit_label.Font.FontFamily, EMF_Unit_label.Font.Size, FontStyle.Italic);
                                 EMF_Unit_label.Font = fontForItalicUI;
                             }
                             else
@@ -580,7 +580,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         }
 
                         // udpate the unit
-                        fontForItalicUI = new Font(EMF_Unit_label.Font.FontFamily, EMF_Unit_label.Font.Size, FontStyle.Italic);
+                        fontForItalicUI = EMF_Unit_label.Font.Italic ? EMF_Unit_label.Font : new Font(EMF_Unit_label.Font.FontFamily, EMF_Unit_label.Font.Size, FontStyle.Italic);
                             EMF_Unit_label.Font = fontForItalicUI;
                         if (EMF.MetaData != null && !string.IsNullOrEmpty(EMF.MetaData.Units))
                         {
@@ -594,7 +594,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         break;
                     // Types not listed show Unknown units and Not_Specified for the value.
                     default:
-                        fontForItalicUI = new Font(EMF_Unit_label.Font.FontFamily, EMF_Unit_label.Font.Size, FontStyle.Italic);
+                        fontForItalicUI = EMF_Unit_label.Font.Italic ? EMF_Unit_label.Font : new Font(EMF_Unit_label.Font.FontFamily, EMF_Unit_label.Font.Size, FontStyle.Italic);
                         EMF_Unit_label.Font = fontForItalicUI;
                         EMF_Unit_label.Text = EMFUtility.Unknown;
                         EMFValueLabel.Text = EMFUtility.Not_Specified;
@@ -793,9 +793,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     {
                         string retValue = string.Format(EMFUtility.LimitValueGreaterThanMax, EMF.MetaData.MaxValue.IntValue, units);
                         DialogResult result = MessageBox.Show(retValue, EMFUtility.Error, MessageBoxButtons.OK);
-                        // Both editors are refreshed, whichever one sent the value.
-                        m_WarningUIInterface.RefreshUI();
-                        m_ErrorUIInterface.RefreshUI();
+                        // Both editors that exist are refreshed, whichever one sent the value.
+                        m_WarningUIInterface?.RefreshUI();
+                        m_ErrorUIInterface?.RefreshUI();
                         return;
                     }
                     if ((EMF.MetaData != null) && (EMF.MetaData.MinValue != null) && (EMF.MetaData.MinValue.IntValueSpecified)
@@ -803,8 +803,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     {
                         string retValue = string.Format(EMFUtility.LimitValueLessThanMin, EMF.MetaData.MinValue.IntValue, units);
                         DialogResult result = MessageBox.Show(retValue, EMFUtility.Error, MessageBoxButtons.OK);
-                        m_WarningUIInterface.RefreshUI();
-                        m_ErrorUIInterface.RefreshUI();
+                        m_WarningUIInterface?.RefreshUI();
+                        m_ErrorUIInterface?.RefreshUI();
                         return;
                     }
                     break;
@@ -817,8 +817,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         // truncates, so 2592000 shows 30 and 100000 shows 1.
                         string retValue = string.Format(EMFUtility.LimitValueGreaterThanMax, EMF.MetaData.MaxValue.IntValue / 86400, EMFUtility.Days);
                         DialogResult result = MessageBox.Show(retValue, EMFUtility.Error, MessageBoxButtons.OK);
-                        m_WarningUIInterface.RefreshUI();
-                        m_ErrorUIInterface.RefreshUI();
+                        m_WarningUIInterface?.RefreshUI();
+                        m_ErrorUIInterface?.RefreshUI();
                         return;
                     }
                     if ((EMF.MetaData != null) && (EMF.MetaData.MinValue != null) && (EMF.MetaData.MinValue.IntValueSpecified)
@@ -828,8 +828,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         // shows as 1.
                         string retValue = string.Format(EMFUtility.LimitValueLessThanMin, EMF.MetaData.MinValue.IntValue / 60, EMFUtility.Minutes);
                         DialogResult result = MessageBox.Show(retValue, EMFUtility.Error, MessageBoxButtons.OK);
-                        m_WarningUIInterface.RefreshUI();
-                        m_ErrorUIInterface.RefreshUI();
+                        m_WarningUIInterface?.RefreshUI();
+                        m_ErrorUIInterface?.RefreshUI();
                         return;
                     }
                     break;
@@ -841,8 +841,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         // 2 and 5399 gives 1.
                         string retValue = string.Format(EMFUtility.LimitValueGreaterThanMax, EMF.MetaData.MaxValue.IntValue / 3600, EMFUtility.Hours);
                         DialogResult result = MessageBox.Show(retValue, EMFUtility.Error, MessageBoxButtons.OK);
-                        m_WarningUIInterface.RefreshUI();
-                        m_ErrorUIInterface.RefreshUI();
+                        m_WarningUIInterface?.RefreshUI();
+                        m_ErrorUIInterface?.RefreshUI();
                         return;
                     }
                     if ((EMF.MetaData != null) && (EMF.MetaData.MinValue != null) && (EMF.MetaData.MinValue.IntValueSpecified)
@@ -850,8 +850,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     {
                         string retValue = string.Format(EMFUtility.LimitValueLessThanMin, EMF.MetaData.MinValue.IntValue / 60, EMFUtility.Minutes);
                         DialogResult result = MessageBox.Show(retValue, EMFUtility.Error, MessageBoxButtons.OK);
-                        m_WarningUIInterface.RefreshUI();
-                        m_ErrorUIInterface.RefreshUI();
+                        m_WarningUIInterface?.RefreshUI();
+                        m_ErrorUIInterface?.RefreshUI();
                         return;
                     }
                     break;
@@ -966,8 +966,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             //On checkbox is removed, dispose off and uncheck the hide check box
             else
             {
-                //Dispose off the temp instance of tooltip.
-                m_TempHideCtrlToolTip.Dispose();
+                //Dispose off the temp instance of tooltip, if one was shown.
+                if (m_TempHideCtrlToolTip != null)
+                    m_TempHideCtrlToolTip.Dispose();
                 m_TempHideCtrlToolTip = null;
                 if (m_HideCtrlToolTip != null)
                 {

@@ -124,6 +124,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                //empty section of the element will adhere to the Aero theme.
                System.Drawing.Drawing2D.LinearGradientBrush brush = new System.Drawing.Drawing2D.LinearGradientBrush(rec, this.BackColor, BarColor, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
                gfx.FillRectangle(brush, 2, 2, rec.Width, rec.Height);
+               brush.Dispose();
 
                if (m_WarningLimitSpecified)
                {
@@ -136,7 +137,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 
                   //to boost performance don't draw what can't be seen
                   if (limitLocation > 0)
-                     gfx.DrawLine(new Pen(Color.Black), new Point(limitLocation, 0), new Point(limitLocation, rec.Height));
+                     gfx.DrawLine(Pens.Black, new Point(limitLocation, 0), new Point(limitLocation, rec.Height));
                }
 
                if (m_ErrorLimitSpecified)
@@ -148,7 +149,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 
                   //to boost performance don't draw what can't be seen
                   if (limitLocation > 0)
-                     gfx.DrawLine(new Pen(Color.Black), new Point(limitLocation, 0), new Point(limitLocation, rec.Height));
+                     gfx.DrawLine(Pens.Black, new Point(limitLocation, 0), new Point(limitLocation, rec.Height));
                }
 
                e.Graphics.DrawImage(img, 0, 0);

@@ -416,9 +416,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 
                                         //Create the element and add it to the list.
                                         ed = new EMFDisplay(m_bHasOwnership);
-                                        // On this path the display is still registered and added
-                                        // when setEMF throws. The setup pass below skips such an
-                                        // EMF with continue instead.
+                                        // As in the setup pass, an EMF whose display throws in
+                                        // setEMF is skipped.
                                         try
                                         {
                                             ed.setEMF(ew);
@@ -426,6 +425,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                         catch (System.ArgumentException)
                                         {
                                             //ignore it if it gets an exception in that setting.
+                                            continue;
                                         }
                                         // Each display's requests are routed through this
                                         // control's handlers, which log the user action and
@@ -1334,7 +1334,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 _EMF_MetaData md = null;
                 try
                 {
-                    md = m_MetaDataDictionary[EMFWrapper.generateHashCode(c.Device_ID, c.EMF_ID)];
+                    if (m_MetaDataDictionary != null)
+                        md = m_MetaDataDictionary[EMFWrapper.generateHashCode(c.Device_ID, c.EMF_ID)];
                 }
                 catch (KeyNotFoundException)
                 {
@@ -1380,6 +1381,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         #region utility methods
         private void EMFTabControl_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // With no tab there is no panel to show the link in.
+            if (this.EMFTabControl.SelectedTab == null)
+                return;
             // add the user defined control at the end.
             EMFComponentPanel instrumentPanel = this.EMFTabControl.SelectedTab.Controls["tag_ComponentPanel"] as EMFComponentPanel;
             if (instrumentPanel != null)
@@ -1430,11 +1434,13 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             {
                 // The selected tab is drawn on white; the others are drawn on LightGray at alpha
                 // 60.
-                e.Graphics.FillRectangle(new SolidBrush(Color.White), e.Bounds);
+                using (Brush back = new SolidBrush(Color.White))
+                    e.Graphics.FillRectangle(back, e.Bounds);
             }
             else
             {
-                e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(60, Color.LightGray)), e.Bounds);
+                using (Brush back = new SolidBrush(Color.FromArgb(60, Color.LightGray)))
+                    e.Graphics.FillRectangle(back, e.Bounds);
 
             }
             // Note this just gets the size.
@@ -1459,6 +1465,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             // The text is centered in the tab bounds and dropped 1 px. For example, a 100 px wide
             // tab with 40 px of text starts 30 px from the left edge.
             e.Graphics.DrawString(this.EMFTabControl.TabPages[e.Index].Text, s, headerColor, e.Bounds.Left + (e.Bounds.Width - sz.Width) / 2, e.Bounds.Top + (e.Bounds.Height - sz.Height) / 2 + 1);
+            headerColor.Dispose();
+            if (s != e.Font)
+                s.Dispose();
 
             Rectangle r = e.Bounds;
             // Offset then Inflate moves the top down 2 px and shortens the height by 2: bounds (0,

@@ -143,13 +143,13 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                             case _ThresholdType.Error:
                                 #region Create a default error threshold when being enabled.
                                 // An enabled warning limit is the reference for the error
-                                // proposal. The stored error value is kept unless it lies below
-                                // the warning.
+                                // proposal. The stored error value is kept unless it is missing or
+                                // lies below the warning.
                                 if (this.ParentEMF.WarningThreshold != null &&
                                     this.ParentEMF.WarningThreshold.Enable && this.ParentEMF.WarningThreshold.Value != null)
                                 {
-                                    if ((this.ParentEMF.ErrorThreshold != null && this.ParentEMF.ErrorThreshold.Value != null)
-                                        && (this.ParentEMF.ErrorThreshold.Value.IntValueSpecified &&
+                                    if ((this.ParentEMF.ErrorThreshold == null || this.ParentEMF.ErrorThreshold.Value == null)
+                                        || (this.ParentEMF.ErrorThreshold.Value.IntValueSpecified &&
                                         (this.ParentEMF.ErrorThreshold.Value.IntValue < this.ParentEMF.WarningThreshold.Value.IntValue)))
                                     {
                                         if (this.ParentEMF.WarningThreshold.Value.IntValueSpecified)
@@ -170,11 +170,11 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                     }
                                     else
                                     {
-                                        if (this.ParentEMF.WarningThreshold.Value.IntValueSpecified)
+                                        if (this.ParentEMF.ErrorThreshold.Value.IntValueSpecified)
                                         {
                                             tempValue = this.ParentEMF.ErrorThreshold.Value.IntValue;
                                         }
-                                        else if (this.ParentEMF.WarningThreshold.Value.DoubleValueSpecified)
+                                        else if (this.ParentEMF.ErrorThreshold.Value.DoubleValueSpecified)
                                         {
                                             tempValue = this.ParentEMF.ErrorThreshold.Value.DoubleValue;
                                         }
@@ -197,7 +197,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                             tempValue = this.ParentEMF.ErrorThreshold.Value.DoubleValue;
                                         }
                                     }
-                                    else
+                                    else if (this.ParentEMF.Value != null)
                                     {
                                         if (this.ParentEMF.Value.IntValueSpecified)
                                         {
@@ -220,12 +220,12 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                             case _ThresholdType.Warning:
                                 #region Create a default warning threshold when being enabled.
                                 // An enabled error limit is the reference for the warning
-                                // proposal. The stored warning is kept unless it lies above the
-                                // error.
+                                // proposal. The stored warning is kept unless it is missing or lies
+                                // above the error.
                                 if (this.ParentEMF.ErrorThreshold != null &&
                                     this.ParentEMF.ErrorThreshold.Enable && this.ParentEMF.ErrorThreshold.Value != null)
                                 {
-                                    if ((this.ParentEMF.WarningThreshold != null && this.ParentEMF.WarningThreshold.Value != null) &&
+                                    if ((this.ParentEMF.WarningThreshold == null || this.ParentEMF.WarningThreshold.Value == null) ||
                                         (this.ParentEMF.WarningThreshold.Value.IntValueSpecified &&
                                         this.ParentEMF.WarningThreshold.Value.IntValue > this.ParentEMF.ErrorThreshold.Value.IntValue))
                                     {
@@ -272,7 +272,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                             tempValue = this.ParentEMF.WarningThreshold.Value.DoubleValue;
                                         }
                                     }
-                                    else
+                                    else if (this.ParentEMF.Value != null)
                                     {
                                         if (this.ParentEMF.Value.IntValueSpecified)
                                         {
@@ -316,13 +316,18 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         tempValue = -1;
                         try
                         {
-                            // Only an overflow is caught and shown to the user. Any other parse
-                            // failure leaves this method as an exception.
+                            // An overflow is shown to the user. Text that is no number puts the
+                            // stored value back and sends nothing.
                             tempValue = double.Parse(this.ThresholdValueText.Text);
                         }
                         catch (OverflowException)
                         {
                             MessageBox.Show(String.Format(EMFUtility.LimitValueTooLarge, this.ThresholdValueText.Text), EMFUtility.Error, MessageBoxButtons.OK);
+                            return;
+                        }
+                        catch (FormatException)
+                        {
+                            RefreshUI();
                             return;
                         }
                         // Here int is tested before double, the reverse of the EnableClick branch.
@@ -410,14 +415,17 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         {
             if (ThresholdEnable.Checked)
             {
-                // The model's Enable flag is updated before the event is raised.
-                this.Threshold.Enable = true;
+                // The model's Enable flag, if there is a threshold, is updated before the event
+                // is raised.
+                if (this.Threshold != null)
+                    this.Threshold.Enable = true;
                 this.ThresholdValueText.Enabled = true;
                 this.setThresholdBtn.Enabled = true;
             }
             else
             {
-                this.Threshold.Enable = false;
+                if (this.Threshold != null)
+                    this.Threshold.Enable = false;
                 this.ThresholdValueText.Enabled = false;
                 this.setThresholdBtn.Enabled = false;
             }

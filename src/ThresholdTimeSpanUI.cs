@@ -86,9 +86,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             {
                 if ((this.ParentEMF.Value != null) && (ParentEMF.Value.UIntValueSpecified))
                 {
-                    // The raw UIntValue is used directly as TimeSpan ticks. The result is zero
-                    // when the value is absent or not specified.
-                    TimeSpan ts = new TimeSpan((long)ParentEMF.Value.UIntValue);
+                    // The UIntValue counts seconds. The result is zero when the value is absent
+                    // or not specified.
+                    TimeSpan ts = TimeSpanExtention.getTimeSpanFromUInt(new TimeSpan(0), ParentEMF.Value.UIntValue);
                     return ts;
                 }
                 else
@@ -106,7 +106,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 // stored.
                 if ((Threshold.Enable) && (Threshold.Value != null) && (Threshold.Value.UIntValueSpecified))
                 {
-                    TimeSpan ts = new TimeSpan((long)Threshold.Value.UIntValue);
+                    TimeSpan ts = TimeSpanExtention.getTimeSpanFromUInt(new TimeSpan(0), Threshold.Value.UIntValue);
                     return ts;
                 }
                 else

@@ -171,6 +171,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
     {
       OptionsScreen optionsScreen = new OptionsScreen();
       optionsScreen.ShowDialog();
+      optionsScreen.Dispose();
     }
     private void printLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {

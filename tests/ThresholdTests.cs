@@ -131,6 +131,60 @@ namespace EMFModule.Tests
         }
 
         [Fact]
+        public void RefusedValuesSendNothing()
+        {
+            using (App app = App.Start(setup: s => s.Counters.Single(c => c.Counter.Id.EMF_ID_Label == "Liner Injections").Counter.ErrorThreshold = null))
+            using (Watcher ok = App.Answer("OK"))
+            {
+                ThresholdCounterUI warning = Editor<ThresholdCounterUI>(app.Expand("Liner Injections"), _ThresholdType.Warning);
+                TextBox text = App.Named<TextBox>(warning, "ThresholdValueText");
+                text.Text = "abc";
+                App.Named<Button>(warning, "setThresholdBtn").PerformClick();
+                Assert.Equal("100", text.Text);
+
+                // Past the maximum, with no error editor on this counter.
+                text.Text = "200000";
+                App.Named<Button>(warning, "setThresholdBtn").PerformClick();
+                Assert.Equal(new[] { string.Format(StartTests.Text("LimitValueGreaterThanMax"), 100000, StartTests.Text("Injection_Unit")) }, ok.Texts);
+                Assert.Equal("100", text.Text);
+                Assert.Equal(0, app.Sent("SetEMFWarningThreshold"));
+            }
+        }
+
+        [Fact]
+        public void EnablingALimitWithoutAStoredValueProposesOne()
+        {
+            using (App app = App.Start(frequency: "1", setup: s =>
+            {
+                EMF emv = s.Counters.Single(c => c.Counter.Id.EMF_ID_Label == "EMV at Last Tune").Counter;
+                emv.Value = null;
+                emv.WarningThreshold.Enable = false;
+                emv.ErrorThreshold.Enable = false;
+            }))
+            {
+                // The instrument drops the liner's error and the septum's warning threshold.
+                CheckBox linerError = App.Named<CheckBox>(Editor<ThresholdCounterUI>(app.Expand("Liner Injections"), _ThresholdType.Error), "ThresholdEnable");
+                CheckBox septumWarning = App.Named<CheckBox>(Editor<ThresholdCounterUI>(app.Expand("Septum Injections"), _ThresholdType.Warning), "ThresholdEnable");
+                Record(app, "1", "2").Counter.ErrorThreshold = null;
+                Record(app, "1", "1").Counter.WarningThreshold = null;
+                Assert.True(App.Pump(() => !linerError.Checked && !septumWarning.Checked));
+
+                // Each proposal starts 20% away from the other, enabled limit.
+                linerError.Checked = true;
+                Assert.True(App.Pump(() => Record(app, "1", "2").Counter.ErrorThreshold != null));
+                Assert.Equal(120, Record(app, "1", "2").Counter.ErrorThreshold.Value.IntValue);
+                septumWarning.Checked = true;
+                Assert.True(App.Pump(() => Record(app, "1", "1").Counter.WarningThreshold != null));
+                Assert.Equal(160, Record(app, "1", "1").Counter.WarningThreshold.Value.IntValue);
+
+                // A tune counter without a value and with no enabled limit.
+                app.SelectTab("Mass Spec");
+                App.Named<CheckBox>(Editor<ThresholdCounterUI>(app.Expand("EMV at Last Tune"), _ThresholdType.Warning), "ThresholdEnable").Checked = true;
+                Assert.True(App.Pump(() => Record(app, "28", "5").Counter.WarningThreshold.Enable));
+            }
+        }
+
+        [Fact]
         public void LoadDefaultsPutsTheDefaultThresholdsBack()
         {
             using (App app = App.Start(setup: s => { s.Counters[0].Counter.WarningThreshold.Value.IntValue = 120; s.Counters[0].Counter.ErrorThreshold.Value.IntValue = 300; }))

@@ -33,6 +33,7 @@ namespace EMFModule.Tests
                 Form add = OpenForm("AddUserDefEMFUI");
                 ComboBox primary = App.Named<ComboBox>(add, "PrimaryEMFListBox");
                 Assert.Contains(primary.Items.Cast<PrimaryCntrList>(), c => c.PrimaryEMF == EMF_PRIMARY_COUNTER_TYPE.Front_Inlet_Counter);
+                Assert.Contains(primary.Items.Cast<PrimaryCntrList>(), c => c.PrimaryEMF == EMF_PRIMARY_COUNTER_TYPE.Front_Injector_Counter);
                 Assert.DoesNotContain(primary.Items.Cast<PrimaryCntrList>(), c => c.PrimaryEMF == EMF_PRIMARY_COUNTER_TYPE.Valve9_Counter);
                 using (Watcher ok = App.Answer("OK"))
                 {
@@ -135,6 +136,18 @@ namespace EMFModule.Tests
                 // Each request is sent on its own thread: wait until the instrument has applied them.
                 Assert.True(App.Pump(() => app.Sent("EMFReset") == 3 && Value(app, "1", "1") == 0 && Value(app, "1", "2") == 0));
                 Assert.Equal(20, Value(app, "2", "1"));
+            }
+        }
+
+        [Fact]
+        public void OneClickResetsWithoutMetadata()
+        {
+            using (App app = App.Start(setup: s => s.Counters.ForEach(c => c.MetaData = null)))
+            {
+                app.SelectTab("Instrument");
+                using (App.Answer("OK"))
+                    App.Click(App.Named<PictureBox>(app.Window, "frontInlet"));
+                Assert.True(App.Pump(() => app.Sent("EMFReset") == 3 && Value(app, "1", "1") == 0 && Value(app, "1", "2") == 0));
             }
         }
 

@@ -148,11 +148,12 @@ namespace EMFHost
 
         /// <summary>
         /// A threshold is due once the counter has reached it: the count, the running time or the
-        /// time since the last reset (Age) at or above it; a tune temperature at or below it.
+        /// time since the last reset (Age) at or above it; a tune temperature at or below it. A
+        /// counter without a value is never due.
         /// </summary>
         private static void UpdateDue(EMF counter, _Threshold threshold)
         {
-            if (threshold == null || threshold.Value == null)
+            if (threshold == null || threshold.Value == null || counter.Value == null)
                 return;
             bool due = false;
             if (threshold.Enable)
