@@ -79,7 +79,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         {
             get
             {
-                if (Threshold.Value.UIntValueSpecified)
+                if (Threshold != null && Threshold.Value.UIntValueSpecified)
                 {
                     uint value = Threshold.Value.UIntValue;
                     DateTime datetime = UTCEMFValue;
@@ -91,8 +91,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     datetime += new TimeSpan(0, EMFUtilityClass.TimeZoneOffset, 0);
                     return datetime;
                 }
-                // Without a value the expiry reads as "now", so the remaining or elapsed time
-                // shows as about zero.
+                // Without a threshold or value the expiry reads as "now", so the remaining or
+                // elapsed time shows as about zero.
                 return System.DateTime.Now;
             }
         }
@@ -293,9 +293,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         public void RefreshUI()
         {
             // This must be set before ThresholdEnable.Checked changes below, and cleared only at
-            // the end. Threshold must be non-null, since it is read straight away.
+            // the end. A missing threshold shows as disabled.
             m_silentOperation = true;
-            if (Threshold.Enable == true)
+            if (Threshold != null && Threshold.Enable == true)
             {
                 ThresholdEnable.Checked = true;
                 DaysCtrl.Enabled = true;

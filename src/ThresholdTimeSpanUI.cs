@@ -280,8 +280,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             m_silentOperation = true;
             this.HoursCtrl.Value = 0;
 
-            this.ThresholdEnable.Checked = Threshold.Enable;
-            if (Threshold.Enable == true)
+            this.ThresholdEnable.Checked = Threshold != null && Threshold.Enable;
+            if (Threshold != null && Threshold.Enable == true)
             {
                 this.AbsoluteThrshldValue.Visible = true;
                 if (Threshold.Value.UIntValueSpecified)
@@ -345,8 +345,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             }
             else
             {
-                // A disabled threshold shows zero, hides the absolute value and locks all editing
-                // controls regardless of ownership.
+                // A disabled or missing threshold shows zero, hides the absolute value and locks
+                // all editing controls regardless of ownership.
                 this.ExpiresOnLabel.Visible = true;
                 this.RemainingTimeLabel.Visible = false;
                 this.ExpiresafterLbl.Text = EMFUtility.Value_Zero;

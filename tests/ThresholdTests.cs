@@ -162,12 +162,18 @@ namespace EMFModule.Tests
                 emv.ErrorThreshold.Enable = false;
             }))
             {
-                // The instrument drops the liner's error and the septum's warning threshold.
+                // The instrument drops some thresholds: each editor shows its limit as disabled.
+                app.SelectTab("Front detector");
+                CheckBox beadOnWarning = App.Named<CheckBox>(Editor<ThresholdTimeSpanUI>(app.Expand("Bead On"), _ThresholdType.Warning), "ThresholdEnable");
+                app.SelectTab("Front inlet");
                 CheckBox linerError = App.Named<CheckBox>(Editor<ThresholdCounterUI>(app.Expand("Liner Injections"), _ThresholdType.Error), "ThresholdEnable");
                 CheckBox septumWarning = App.Named<CheckBox>(Editor<ThresholdCounterUI>(app.Expand("Septum Injections"), _ThresholdType.Warning), "ThresholdEnable");
+                CheckBox ageError = App.Named<CheckBox>(Editor<ThresholdAgeUI>(app.Expand("Liner Age"), _ThresholdType.Error), "ThresholdEnable");
                 Record(app, "1", "2").Counter.ErrorThreshold = null;
                 Record(app, "1", "1").Counter.WarningThreshold = null;
-                Assert.True(App.Pump(() => !linerError.Checked && !septumWarning.Checked));
+                Record(app, "1", "12").Counter.ErrorThreshold = null;
+                Record(app, "3", "13").Counter.WarningThreshold = null;
+                Assert.True(App.Pump(() => !linerError.Checked && !septumWarning.Checked && !ageError.Checked && !beadOnWarning.Checked));
 
                 // Each proposal starts 20% away from the other, enabled limit.
                 linerError.Checked = true;
@@ -176,6 +182,9 @@ namespace EMFModule.Tests
                 septumWarning.Checked = true;
                 Assert.True(App.Pump(() => Record(app, "1", "1").Counter.WarningThreshold != null));
                 Assert.Equal(160, Record(app, "1", "1").Counter.WarningThreshold.Value.IntValue);
+                ageError.Checked = true;
+                Assert.True(App.Pump(() => Record(app, "1", "12").Counter.ErrorThreshold != null));
+                Assert.Equal(2592000u + 2592000u / 100 * 20, Record(app, "1", "12").Counter.ErrorThreshold.Value.UIntValue);
 
                 // A tune counter without a value and with no enabled limit.
                 app.SelectTab("Mass Spec");
