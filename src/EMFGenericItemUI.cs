@@ -91,7 +91,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 		public bool CanClose()
 		{
 			if (m_EMFScreen != null)
-				MessageBox.Show("CanClose returning true.");
+				tsEMF.TraceEvent(TraceEventType.Verbose, 0, "CanClose returning true.");
 			return true;
 		}
 
@@ -155,9 +155,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 					}
 					tsEMF.TraceEvent(TraceEventType.Verbose, 0, "EMF Screen instance created succesfully.");
 				}
-				catch (Exception)
+				catch (Exception e)
 				{
-					tsEMF.TraceEvent(TraceEventType.Verbose, 0, "Failed in creating EMF Screen instance. Returning null.");
+					tsEMF.TraceEvent(TraceEventType.Error, 0, "Failed in creating EMF Screen instance. Returning null. " + e);
 					m_EMFScreen = null;
 				}
 				if (m_EMFScreen != null)
@@ -261,14 +261,14 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 
 					#region GetLocalClock
 					case ControlResponseItemType.GetLocalClock:
-						LocalClockType localClockTypeResponse = new LocalClockType();
+						LocalClockType localClockTypeResponse = null;
 						try
 						{
 							localClockTypeResponse = Utility.GetFromXml<LocalClockType>(request.Response);
 						}
 						catch (InvalidOperationException) { }
-						// A deserialization error leaves the default LocalClockType, so only a
-						// null result skips the offset update.
+						// A deserialization error leaves the response null, so it skips the offset
+						// update as a null result does.
 						if (localClockTypeResponse == null)
 						{
 							break;
@@ -472,10 +472,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 						catch (Exception e)
 						{
 							tsEMF.TraceEvent(TraceEventType.Error, 0, "Exception while raising the EMF Status request. " + e.Message);
+							// The exception is not rethrown: on a timer thread-pool thread it would be
+							// unhandled and end the process. The next tick sends again.
 							StatusRequestSent = false;
-							// The exception is rethrown on a timer thread-pool thread, where the
-							// .NET Framework treats it as unhandled.
-							throw;
 						}
 					}
 					else
@@ -647,7 +646,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 			}
 
 			//Generate the EMF Status Requests every 'n' seconds.
-			m_EMFRequestGenerator = new System.Threading.Timer(new System.Threading.TimerCallback(GenerateEMFStatusRequest), null, 0, frequency * 1000);
+			// The first tick comes one period later, as the status request below is sent now.
+			m_EMFRequestGenerator = new System.Threading.Timer(new System.Threading.TimerCallback(GenerateEMFStatusRequest), null, frequency * 1000, frequency * 1000);
 
 			requestItem = new ControlRequestItem();
 			requestItem.Type = ControlRequestItemType.GetEMFStatus;

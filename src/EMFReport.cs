@@ -35,6 +35,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         private bool printedEMF;
         private bool printedEMFTitle;
         private bool printedNotes;
+        private int printedNotesLength;
         private bool printedSignature;
         private bool m_firstTime;
 
@@ -107,6 +108,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 printedEMF = false;
                 printedEMFTitle = false;
                 printedNotes = false;
+                printedNotesLength = 0;
                 printedSignature = false;
                 printedEMFUserActionCount = 0;
                 printedEMFUserAction = false;
@@ -184,7 +186,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             {
                 reportTable = GetReportTable(table);
                 // New fonts are built for every table on every page. The fonts already stored are
-                // replaced and never disposed here.
+                // disposed and replaced.
                 LoadTableFont(reportTable);
                 switch (reportTable.Id)
                 {
@@ -375,6 +377,12 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         /// </summary>
         private void LoadTableFont(EMFReportTable reportTable)
         {
+            if (tableDataFont != null)
+            {
+                tabletitleFont.Dispose();
+                tableHeaderFont.Dispose();
+                tableDataFont.Dispose();
+            }
             tabletitleFont = new Font(reportTable.TitleFont, Convert.ToInt32(reportTable.TitleFontSize), FontStyle.Bold | FontStyle.Underline);
             tableHeaderFont = new Font(reportTable.ReportTableFormat.HeaderFont, Convert.ToInt32(reportTable.ReportTableFormat.HeaderFontSize), FontStyle.Bold);
             tableDataFont = new Font(reportTable.ReportTableFormat.TextFont, Convert.ToInt32(reportTable.ReportTableFormat.TextFontSize), FontStyle.Regular);
@@ -405,23 +413,34 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         }
 
         /// <summary>
-        /// Measures the notes at full width first, so the title, a gap and the entire notes text
-        /// must fit on this page. Notes are never split across pages.
+        /// Measures the notes not yet printed at full width first, so the title, a gap and the
+        /// rest of the notes text must fit on this page. Notes too tall for a page that starts with
+        /// them are split: the part that fits is printed and the rest goes on the next page.
         /// </summary>
         private bool PrintNotes(EMFReportTable reportTable, Graphics graphics, PrintPageEventArgs e)
         {
-            SizeF noteStrLength = graphics.MeasureString(EMFHelper.Notes, tableDataFont, width);
-            if (currentY + tableDataFont.Height + doubleLineSpacing + noteStrLength.Height < bottomMargin)
+            string notes = EMFHelper.Notes.Substring(printedNotesLength);
+            int fitted = notes.Length, lines;
+            SizeF noteStrLength = graphics.MeasureString(notes, tableDataFont, width);
+            if (currentY == topMargin && currentY + tableDataFont.Height + doubleLineSpacing + noteStrLength.Height >= bottomMargin)
+                noteStrLength = graphics.MeasureString(notes, tableDataFont, new SizeF(width, bottomMargin - currentY - tableDataFont.Height - doubleLineSpacing - 1), cellFormat, out fitted, out lines);
+            if (fitted < notes.Length || currentY + tableDataFont.Height + doubleLineSpacing + noteStrLength.Height < bottomMargin)
             {
                 RectangleF rect = new RectangleF(currentX, currentY, width, tableDataFont.Height);
                 graphics.DrawString(reportTable.TitleKey, tabletitleFont, BlackBrush, rect, cellFormat);
                 currentY += doubleLineSpacing;
                 RectangleF notesRect = new RectangleF(currentX, currentY, width, noteStrLength.Height);
-                graphics.DrawString(EMFHelper.Notes, tableDataFont, BlackBrush, notesRect, cellFormat);
+                graphics.DrawString(notes.Substring(0, fitted), tableDataFont, BlackBrush, notesRect, cellFormat);
                 graphics.DrawRectangle(Pens.Transparent, Rectangle.Round(notesRect));
                 // Moves down by the measured notes height rounded to an integer, so the next
                 // section starts just below the text.
                 currentY += Convert.ToInt32(noteStrLength.Height);
+                printedNotesLength += fitted;
+                if (printedNotesLength < EMFHelper.Notes.Length)
+                {
+                    e.HasMorePages = true;
+                    return false;
+                }
                 return true;
             }
             e.HasMorePages = true;
@@ -570,7 +589,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     // border.
                     RectangleF EmfCounterReportRectColor = new RectangleF(currentX + j * (width / 4), currentY, width / 4 + 1, lineSpacing);
                     RectangleF EmfCounterReportRect = new RectangleF(currentX + j * (width / 4) + 2, currentY + 2, width / 4, lineSpacing);
-                    graphics.FillRectangle(new SolidBrush(Color.LightBlue), EmfCounterReportRectColor);
+                    graphics.FillRectangle(Brushes.LightBlue, EmfCounterReportRectColor);
                     graphics.DrawString(emfColumnNameHeader, tableDataFont, BlackBrush, EmfCounterReportRect, cellFormat);
                 }
                 var recttt = new Rectangle(currentX, currentY, width, lineSpacing);
@@ -987,6 +1006,12 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             if (prnDocument != null)
             {
                 prnDocument.Dispose();
+            }
+            if (tableDataFont != null)
+            {
+                tabletitleFont.Dispose();
+                tableHeaderFont.Dispose();
+                tableDataFont.Dispose();
             }
             if (listHolder != null)
             {

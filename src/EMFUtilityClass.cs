@@ -215,7 +215,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 retID.Device_ID = 26.ToString();
                 deviceType = Device_Enum.Column1;
             }
-            else if (resourceIDArg.Contains("Valve1"))
+            else if (resourceIDArg.Contains("Valve1") && !resourceIDArg.Contains("Valve10") && !resourceIDArg.Contains("Valve11") && !resourceIDArg.Contains("Valve12"))
             {
                 // Valves take Device_ID 7 to 18 and all use the Valve1 table.
                 retID.Device_ID = 7.ToString();
@@ -258,9 +258,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             }
             else if (resourceIDArg.Contains("Valve9"))
             {
-                // "Valve1" is tested before "Valve10", "Valve11" and "Valve12", and any text
-                // holding "Valve10" also holds "Valve1". Those three therefore match the Valve1
-                // branch, get Device_ID 7, and never reach their own branches.
+                // Any text holding "Valve10", "Valve11" or "Valve12" also holds "Valve1", so the
+                // Valve1 branch leaves those three to their own branches below.
                 retID.Device_ID = 15.ToString();
                 deviceType = Device_Enum.Valve1;
             }
@@ -454,8 +453,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             #endregion
 
             #region Column
-            // Every column counter maps to EMF_ID 1 with INT_TYPE, so different column counters
-            // cannot be told apart by ID.
+            // Column counters take the EMF_ID of their Column_EMF member, all with INT_TYPE.
             if (retID.EMF_ID == null &&
                 deviceType == Device_Enum.Column1)
             {
@@ -467,37 +465,37 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 }
                 else if (resourceIDArg.Contains("OvenCycles"))
                 {
-                    retID.EMF_ID = 1.ToString();
+                    retID.EMF_ID = 2.ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Length"))
                 {
-                    retID.EMF_ID = 1.ToString();
+                    retID.EMF_ID = 3.ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Run_Count"))
                 {
-                    retID.EMF_ID = 1.ToString();
+                    retID.EMF_ID = 4.ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Time_over_programmed_Max"))
                 {
-                    retID.EMF_ID = 1.ToString();
+                    retID.EMF_ID = 5.ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Time_over_Max_temperature"))
                 {
-                    retID.EMF_ID = 1.ToString();
+                    retID.EMF_ID = 6.ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Max_applied_temperature"))
                 {
-                    retID.EMF_ID = 1.ToString();
+                    retID.EMF_ID = 7.ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("On_time"))
                 {
-                    retID.EMF_ID = 1.ToString();
+                    retID.EMF_ID = 8.ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
             }
@@ -646,10 +644,10 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                     string unit = string.Empty;
                                     TimeSpan span = new TimeSpan();
 
-                                    // Seconds and milliseconds counters both go through the same
-                                    // seconds-based conversion; UIntValue is read even if it was
-                                    // not marked as specified.
-                                    span = span.getTimeSpanFromUInt(arg.Value.UIntValue);
+                                    // Milliseconds are turned into seconds for the seconds-based
+                                    // conversion; UIntValue is read even if it was not marked as
+                                    // specified.
+                                    span = span.getTimeSpanFromUInt(arg.ID.Type == _EMF_Type.UINT_MILLISECONDS_TYPE ? arg.Value.UIntValue / 1000 : arg.Value.UIntValue);
                                     emfValueText = span.ToReadableString(out unit);
                                     emfValueText += (" " + unit);
                                     break;
@@ -919,9 +917,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     String milliSecUnitStr = null;
 
                     TimeSpan milliSpan = new TimeSpan(0, 0, 0);
-                    // Millisecond counters are passed to a seconds conversion, so the value is
-                    // shown as if it held seconds.
-                    milliSpan = milliSpan.getTimeSpanFromUInt(EMFValueArg.UIntValue);
+                    // Millisecond counters are turned into seconds for the seconds conversion;
+                    // RunningTime counters hold seconds.
+                    milliSpan = milliSpan.getTimeSpanFromUInt(IdArg.Type == _EMF_Type.UINT_MILLISECONDS_TYPE ? EMFValueArg.UIntValue / 1000 : EMFValueArg.UIntValue);
 
                     retStr = milliSpan.ToReadableString(out milliSecUnitStr);
                     retStr += (" " + milliSecUnitStr);

@@ -230,22 +230,21 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         public override int GetHashCode()
         {
             int toReturn;
-            // This test uses || where CheckValidity uses ||-of-nulls, so the
-            // InvalidOperationException branch is reached only when Id is non-null but fails every
-            // test. A null Id throws NullReferenceException at the Id.EMF_ID access.
-            if ((this.Id != null) || (this.Id.EMF_ID != null) || (this.Id.Device_ID != null))
+            // A null Id, or an Id with neither EMF_ID nor Device_ID, throws
+            // InvalidOperationException.
+            if ((this.Id != null) && ((this.Id.EMF_ID != null) || (this.Id.Device_ID != null)))
             {
                 try
                 {
                     // A numeric Device_ID and EMF_ID give a hash that stays stable across
                     // instances, matching Equals, which compares only those two IDs. Non-numeric
-                    // IDs fall back to the reference-based base hash, so equal objects may then
-                    // hash differently.
+                    // IDs fall back to the hash of the two ID texts, so equal objects still hash
+                    // alike.
                     toReturn = generateHashCode(this.Id.Device_ID, this.Id.EMF_ID);
                 }
                 catch (CannotGenerateHashCodeException cgh)
                 {
-                    toReturn = base.GetHashCode();
+                    toReturn = (this.Id.Device_ID + "/" + this.Id.EMF_ID).GetHashCode();
                 }
             }
             else
@@ -327,10 +326,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                             ageTime = ageTime.AddSeconds(this.Value.IntValue);
                             warnTime = ageTime.AddSeconds(this.WarningThreshold.Value.IntValue);
                             // If that moment is already past but the instrument has not flagged
-                            // the threshold as due, the record contradicts itself. Note that
-                            // DateTime.Now is local time, while the base date is treated as UTC in
-                            // ProgressBarValue.
-                            if (DateTime.Now > warnTime && !this.WarningThreshold.Due)
+                            // the threshold as due, the record contradicts itself. The base date is
+                            // UTC, as in ProgressBarValue, so it is compared with the UTC time.
+                            if (DateTime.UtcNow > warnTime && !this.WarningThreshold.Due)
                                 isConsistent = false;
                         }
                         break;
@@ -398,7 +396,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                             ageTime = new DateTime(1970, 1, 1);
                             ageTime = ageTime.AddSeconds(this.Value.IntValue);
                             warnTime = ageTime.AddSeconds(this.ErrorThreshold.Value.IntValue);
-                            if (DateTime.Now > warnTime && !this.ErrorThreshold.Due)
+                            if (DateTime.UtcNow > warnTime && !this.ErrorThreshold.Due)
                                 isConsistent = false;
                         }
                         break;
@@ -576,6 +574,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     case _EMF_Type.Counter:
                     case _EMF_Type.Cycle:
                     case _EMF_Type.Multiplier:
+                    case _EMF_Type.Readings:
                         if (this.ErrorThreshold != null && this.ErrorThreshold.Enable == true && this.ErrorThreshold.Value != null)
                         {
                             // if the error threshold is enabled, return the error threshold value
@@ -631,9 +630,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         if (this.ErrorThreshold != null && this.ErrorThreshold.Enable == true && this.ErrorThreshold.Value != null)
                         {
                             // The Date maximum is computed only when both the threshold and the
-                            // EMF value are uint. Any other combination falls out of the switch
-                            // and ends at the -1 below.
-                            if (this.ErrorThreshold.Value.UIntValueSpecified == true && this.Value.UIntValueSpecified == true)
+                            // EMF value are int or uint. Any other combination, or no value, falls
+                            // out of the switch and ends at the -1 below.
+                            if ((this.ErrorThreshold.Value.UIntValueSpecified == true || this.ErrorThreshold.Value.IntValueSpecified == true) && this.Value != null && (this.Value.UIntValueSpecified == true || this.Value.IntValueSpecified == true))
                             {
                                 double maxValue = -1;
                                 if (this.ErrorThreshold.Due == true)
@@ -645,9 +644,11 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                 }
                                 else if (this.ErrorThreshold.Value.UIntValueSpecified == true)
                                     maxValue = (int)this.ErrorThreshold.Value.UIntValue;
-                                // maxValue stays -1 only if neither branch above assigned it. A
-                                // due threshold can also give a negative result here when
-                                // ProgressBarValue itself is -1: -1 + 1 + (-0.2) = -0.2.
+                                else
+                                    maxValue = this.ErrorThreshold.Value.IntValue;
+                                // maxValue is negative only for a negative threshold, or for a
+                                // due threshold when ProgressBarValue itself is -1:
+                                // -1 + 1 + (-0.2) = -0.2.
                                 if (maxValue < 0)
                                     tsEMF.TraceEvent(TraceEventType.Error, 0, this.EMFName() + " - Error Threshold value is less than EMF value.... Returning -1 for ProgressBarMaximum. ");
 
@@ -656,7 +657,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         }
                         else if (this.WarningThreshold != null && this.WarningThreshold.Enable == true && this.WarningThreshold.Value != null)
                         {
-                            if (this.WarningThreshold.Value.UIntValueSpecified == true && this.Value.UIntValueSpecified == true)
+                            if ((this.WarningThreshold.Value.UIntValueSpecified == true || this.WarningThreshold.Value.IntValueSpecified == true) && this.Value != null && (this.Value.UIntValueSpecified == true || this.Value.IntValueSpecified == true))
                             {
                                 double maxValue = -1;
                                 if (this.WarningThreshold.Due == true)
@@ -667,6 +668,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                 }
                                 else if (this.WarningThreshold.Value.UIntValueSpecified == true)//in this scenario the warning thresold is seconds.
                                     maxValue = (int)this.WarningThreshold.Value.UIntValue;
+                                else
+                                    maxValue = this.WarningThreshold.Value.IntValue;
                                 // Same rule as the error branch: a negative maximum is logged and
                                 // still returned as it is.
                                 if (maxValue < 0)
@@ -693,6 +696,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 
                             else if (this.ErrorThreshold.Value.UIntValueSpecified == true)
                                 return (int)this.ErrorThreshold.Value.UIntValue;
+                            else if (this.ErrorThreshold.Value.IntValueSpecified == true)
+                                return this.ErrorThreshold.Value.IntValue;
                             else
                                 tsEMF.TraceEvent(TraceEventType.Error, 0, this.EMFName() + " - Although of type TimeSpan, intValue was not specified. Returning -1 for ProgressBarMaximum. ");
                         }
@@ -707,6 +712,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 
                             else if (this.WarningThreshold.Value.UIntValueSpecified == true)
                                 return (int)this.WarningThreshold.Value.UIntValue;
+                            else if (this.WarningThreshold.Value.IntValueSpecified == true)
+                                return this.WarningThreshold.Value.IntValue;
                             else
                                 tsEMF.TraceEvent(TraceEventType.Error, 0, this.EMFName() + " - Although of type TimeSpan, intValue was not specified. Returning -1 for ProgressBarMaximum. ");
                         }

@@ -112,7 +112,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             if (span.Days > 0)
             {
                 // checking months
-                if (span.Days > EMFUtilityClass.DAYS_PER_MONTH)
+                if (span.Days >= EMFUtilityClass.DAYS_PER_MONTH)
                 {
                     monthCount = span.Days / EMFUtilityClass.DAYS_PER_MONTH;
                     first = String.Format("{0}", String.Format("{0:0} ", monthCount));

@@ -5,6 +5,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Agilent.Analytical.GC7890;
+using Agilent.Analytical.GC7890.Driver.EMFNameSpace;
+using Agilent.Analytical.WS7890.Client;
 using EMFHost;
 using Xunit;
 
@@ -107,6 +109,27 @@ namespace EMFModule.Tests
                 Assert.Contains("Note line 40", pages[1]);
                 Assert.Contains("Signature", pages[1]);
             }
+        }
+
+        [Fact]
+        public void NotesTallerThanAPageContinueOnTheNextPages()
+        {
+            using (App app = App.Start())
+            {
+                string notes = string.Join(Environment.NewLine, Enumerable.Range(1, 150).Select(i => "Note line " + i));
+                string[] pages = Print(app, "optionEMF", notes).Split('\f');
+                Assert.Equal(150, Regex.Matches(string.Join("", pages), @"Note line \d+").Count);
+                Assert.Contains("Note line 150", pages.Last(p => p.Trim().Length > 0));
+                Assert.Contains("Signature", pages.Last(p => p.Trim().Length > 0));
+            }
+        }
+
+        [Fact]
+        public void AResetOfAMillisecondCounterIsReportedInItsTime()
+        {
+            UserAction reset = new UserAction { ActionType = ControlRequestItemType.EMFReset, ID = new _EMF_ID_Type { Device_ID = "3", EMF_ID = "3", Type = _EMF_Type.UINT_MILLISECONDS_TYPE }, Value = new _EMF_ValueType { UIntValue = 5400000, UIntValueSpecified = true } };
+
+            Assert.Contains("(Hours : Minutes)", reset.ReportString());
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
 using Agilent.Analytical.GC7890;
@@ -76,6 +77,19 @@ namespace EMFModule.Tests
                 app.WaitForStatusCount(1);
                 Assert.Empty(app.Displays());
                 Assert.Contains(App.All<Label>(app.Window), l => l.Visible && l.Text == Text("Getting_Info_from_GC"));
+            }
+        }
+
+        [Fact]
+        public void AStatusTickWhoseRequestThrowsLetsNoExceptionOut()
+        {
+            using (App app = App.Start())
+            {
+                app.Item.RequestResponse += xml => { throw new UnSolicitedResponseException(); };
+                // The status timer's callback runs on a thread-pool thread, where an exception
+                // that leaves it ends the process.
+                typeof(EMFGenericItemUI).GetMethod("GenerateEMFStatusRequest", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(app.Item, new object[] { null });
+                Assert.Equal(2, app.StatusRequests());
             }
         }
 
