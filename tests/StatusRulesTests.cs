@@ -44,15 +44,10 @@ namespace EMFModule.Tests
         }
 
         [Fact]
-        public void DateCounterWithIntThresholdsGivesTheErrorThresholdAsBarMaximum()
+        public void DateAndTimeSpanCountersWithIntThresholdsGiveTheErrorThresholdAsBarMaximum()
         {
             int tenDaysAgo = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds - 10 * 86400;
             Assert.Equal(30 * 86400, ReadCounter(tenDaysAgo, 86400, 30 * 86400, false, "Date").ProgressBarMaximum);
-        }
-
-        [Fact]
-        public void TimeSpanCounterWithIntThresholdsGivesTheErrorThresholdAsBarMaximum()
-        {
             Assert.Equal(3600, ReadCounter(100, 50, 3600, false, "TimeSpan").ProgressBarMaximum);
         }
 
@@ -65,15 +60,11 @@ namespace EMFModule.Tests
         }
 
         [Fact]
-        public void ResourceIdsOfValvesTenToTwelveGiveTheirOwnDevice()
+        public void ResourceIdsGiveTheirOwnDeviceAndCounter()
         {
+            // Valves 10 to 12 are not taken for valve 1; each column counter has its own id.
             Assert.Equal("17", EMFUtilityClass.getEMFIDfromResourceID("Valve11.Rotor.Activations").Device_ID);
             Assert.Equal("7", EMFUtilityClass.getEMFIDfromResourceID("Valve1.Rotor.Activations").Device_ID);
-        }
-
-        [Fact]
-        public void ResourceIdsOfColumnCountersGiveTheirOwnCounter()
-        {
             Assert.Equal("2", EMFUtilityClass.getEMFIDfromResourceID("Column1.OvenCycles").EMF_ID);
             Assert.Equal("8", EMFUtilityClass.getEMFIDfromResourceID("Column1.On_time").EMF_ID);
         }
