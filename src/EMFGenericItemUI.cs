@@ -141,7 +141,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 					if (m_EMFScreen != null)
 					{
 						m_EMFScreen.Exiting += new ExitingHandler(OnUIExiting);
-						m_EMFScreen.setWarningThreshold += new SetThresholdDelg(HandleSetWaringThresholdRequest);
+						m_EMFScreen.setWarningThreshold += new SetThresholdDelg(HandleSetWarningThresholdRequest);
 						m_EMFScreen.setErrorThreshold += new SetThresholdDelg(HandleSetErrorThresholdRequest);
 						m_EMFScreen.AddUserDefinedEMF += new AddUserDefinedEMFDelg(HandleAddUserDefinedEMFRequest);
 						m_EMFScreen.RemoveUserDefinedEMF += new RemoveUserDefinedEMFDelg(HandleRemoveUserDefinedEMFRequest);
@@ -188,8 +188,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 		{
 			using (new ScopeTracer(tsEMF, "ReturnedRequestResponse"))
 			{
-				ControlResponseItem request = Utility.GetFromXml<ControlResponseItem>(xmlResponse);
-				switch (request.Type)
+				ControlResponseItem responseItem = Utility.GetFromXml<ControlResponseItem>(xmlResponse);
+				switch (responseItem.Type)
 				{
 					#region GetEMFStatus
 					case ControlResponseItemType.GetEMFStatus:
@@ -198,7 +198,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 						// can come back.
 						if (StatusRequestSent)
 						{
-							EMFCommandResponse response = Utility.GetFromXml<EMFCommandResponse>(request.Response);
+							EMFCommandResponse response = Utility.GetFromXml<EMFCommandResponse>(responseItem.Response);
 							//If the response is present we need to procress it.
 							if (response != null && !String.IsNullOrEmpty(response.Response))
 							{
@@ -251,7 +251,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 
 					#region SetEMFWarningThreshold
 					case ControlResponseItemType.SetEMFWarningThreshold:
-						bool validSetEMFThresholdResponse = Utility.GetFromXml<Boolean>(request.Response);
+						bool validSetEMFThresholdResponse = Utility.GetFromXml<Boolean>(responseItem.Response);
 						if (!validSetEMFThresholdResponse)
 						{
 							MessageBox.Show("Calling SetEMFWarningThreshold returned negative response.");
@@ -264,7 +264,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 						LocalClockType localClockTypeResponse = null;
 						try
 						{
-							localClockTypeResponse = Utility.GetFromXml<LocalClockType>(request.Response);
+							localClockTypeResponse = Utility.GetFromXml<LocalClockType>(responseItem.Response);
 						}
 						catch (InvalidOperationException) { }
 						// A deserialization error leaves the response null, so it skips the offset
@@ -279,7 +279,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 
 					#region GetConfigurationParameter
 					case ControlResponseItemType.GetConfigurationParameter:
-						IdValue<string> serialNumberParameters = Utility.GetFromXml<IdValue<string>>(request.Response);
+						IdValue<string> serialNumberParameters = Utility.GetFromXml<IdValue<string>>(responseItem.Response);
 						// A reply without an Id or Value is ignored, so the serial number stays
 						// empty and InitialRequests falls back to its placeholder.
 						if (serialNumberParameters == null || serialNumberParameters.Id == null || serialNumberParameters.Value == null)
@@ -310,12 +310,12 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 						// Metadata is replaced on every reply. An empty reply leaves an empty
 						// holder, and malformed XML also falls back to an empty holder.
 						m_MetaData = new ListHolder<_EMF_MetaData>();
-						if (String.IsNullOrEmpty(request.Response))
+						if (String.IsNullOrEmpty(responseItem.Response))
 							break;
 
 						try
 						{
-							m_MetaData = Utility.GetFromXml<ListHolder<_EMF_MetaData>>(request.Response);
+							m_MetaData = Utility.GetFromXml<ListHolder<_EMF_MetaData>>(responseItem.Response);
 						}
 						catch (InvalidOperationException) { m_MetaData = new ListHolder<_EMF_MetaData>(); }
 
@@ -332,7 +332,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 
 					#region GetGCContextualMethod
 					case ControlResponseItemType.GetGCContextualMethod:
-						GCContextualMethod configuration = Utility.GetFromXml<GCContextualMethod>(request.Response);
+						GCContextualMethod configuration = Utility.GetFromXml<GCContextualMethod>(responseItem.Response);
 						m_GCConfig = configuration.configuration.GCConfiguration;
 						m_ModelNumber = configuration.configuration.ConnectionSettings.ModelName;
 						// Screen properties are only pushed when a GC configuration is present.
@@ -349,7 +349,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 
 					#region CheckOwnership
 					case ControlResponseItemType.CheckOwnership:
-						m_hasOwnership = Utility.GetFromXml<bool>(request.Response);
+						m_hasOwnership = Utility.GetFromXml<bool>(responseItem.Response);
 						if (m_EMFScreen != null)
 						{
 							m_EMFScreen.HasGCOwnership(m_hasOwnership);
@@ -496,9 +496,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 				OnRequestResponse(Utility.PutToXml(request));
 			}
 		}
-		void HandleSetWaringThresholdRequest(EMF_ThresholdParameterArgs valueArgs)
+		void HandleSetWarningThresholdRequest(EMF_ThresholdParameterArgs valueArgs)
 		{
-			using (new ScopeTracer(tsEMF, "HandleSetWaringThresholdRequest"))
+			using (new ScopeTracer(tsEMF, "HandleSetWarningThresholdRequest"))
 			{
 				ControlRequestItem request = new ControlRequestItem();
 				request.Type = ControlRequestItemType.SetEMFWarningThreshold;
@@ -543,7 +543,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
 		}
 		void HandleRemoveUserDefinedEMFRequest(EMFWrapper userDefinedEMFArg)
 		{
-			using (new ScopeTracer(tsEMF, "HandleAddUserDefinedEMFRequest"))
+			using (new ScopeTracer(tsEMF, "HandleRemoveUserDefinedEMFRequest"))
 			{
 				ControlRequestItem request = new ControlRequestItem();
 				request.Type = ControlRequestItemType.DeleteUserDefinedEMF;
