@@ -123,9 +123,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 else if (span.Days >= EMFUtilityClass.DAYS_PER_WEEK)
                 {
                     // Whole weeks are taken out; 17 days gives 2 weeks, leaving 3 days.
-                    long days = span.Days / EMFUtilityClass.DAYS_PER_WEEK;
-                    first = String.Format("{0}", String.Format("{0:0} ", days));
-                    span = span.Subtract(new TimeSpan((int)(days * EMFUtilityClass.DAYS_PER_WEEK), 0, 0, 0));
+                    long weekCount = span.Days / EMFUtilityClass.DAYS_PER_WEEK;
+                    first = String.Format("{0}", String.Format("{0:0} ", weekCount));
+                    span = span.Subtract(new TimeSpan((int)(weekCount * EMFUtilityClass.DAYS_PER_WEEK), 0, 0, 0));
                     retBuffer.Append(EMFUtility.Weeks);
                 }
                 else
@@ -150,7 +150,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             #endregion
 
             #region Create second part of the display string
-            bool useSeconds = false;
+            bool secondFromDays = false;
             // If days remain after months, either weeks or days are shown. After a weeks or days
             // first part, fewer than 7 days remain, so those days are shown. For example, 95 days
             // gives "3 : 5" with units "(Months : Days)".
@@ -165,19 +165,19 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     long weekCount = span.Days / EMFUtilityClass.DAYS_PER_WEEK;
                     second = String.Format("{0}", String.Format("{0:0} ", weekCount));
                     retBuffer.Append(" : " + EMFUtility.Weeks);
-                    useSeconds = true;
+                    secondFromDays = true;
                 }
                 else if ((span.Days / EMFUtilityClass.DAYS_PER_WEEK) == 0)
                 {
                     // Weeks
                     second = String.Format("{0}", String.Format("{0:0} ", span.Days));
                     retBuffer.Append(" : " + EMFUtility.Days);
-                    useSeconds = true;
+                    secondFromDays = true;
                 }
             }
             // If no days remain, the second part is hours, then minutes, then seconds. The last
             // branch shows 0 seconds, so second is never empty when it is reached.
-            if (!useSeconds)
+            if (!secondFromDays)
             {
                 if (span.Hours > 0)
                 {

@@ -31,7 +31,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         /// that is zero. Example: 3725 gives "1 Hours, 2 Minutes, 5 Seconds"; 59 gives "59
         /// Seconds".
         /// </summary>
-        internal static string ConverSeconds(uint seconds)
+        internal static string ConvertSeconds(uint seconds)
         {
             string time = string.Empty;
             if (seconds < 60)
@@ -90,7 +90,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 int yearsDays = (int)seconds % (31536000);
 
                 int days = yearsDays / (60 * 60 * 24);
-                int daysHour = (int)yearsDays % (60 * 60 * 24);
+                int daysHour = yearsDays % (60 * 60 * 24);
                 int hour = daysHour / 3600;
                 int hourMin = ((int)seconds - 60 * 24 * 60) % 3600;
                 int min = hourMin / 60;
@@ -120,7 +120,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 {
                     ret = fieldsToBeWrite[i - 1];
                     fieldsToBeWrite[i - 1] = fieldsToBeWrite[i];
-                    fieldsToBeWrite[i] = ret; ;
+                    fieldsToBeWrite[i] = ret;
                 }
             }
             return fieldsToBeWrite[fieldsToBeWrite.Length - 1];
