@@ -310,40 +310,40 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                 continue;
                             }
 
-                            float currentYReactangle = 0;
+                            float rowHeight = 0;
                             string msg = action.ReportString();
 
                             // The text is measured at the column width left after the bullet
                             // gutter, which is width/16. For example, width 640 gives a 40-unit
                             // gutter and 600 units of text.
-                            SizeF dateStrLength = graphics.MeasureString(msg, tableDataFont, width - (width / 16));
+                            SizeF textSize = graphics.MeasureString(msg, tableDataFont, width - (width / 16));
                             // Number of wrapped lines, found by dividing the measured height by
                             // the font height. For example, 45 / 15 gives 3 lines.
-                            int lines = (int)Math.Round(dateStrLength.Height / tableDataFont.Height);
+                            int lines = (int)Math.Round(textSize.Height / tableDataFont.Height);
 
-                            int bulletWidth = 5;
+                            int padding = 5;
                             // Multi-line entries get their height plus 5 units. A single-line
                             // entry gets double its height, so single lines are spaced out more.
                             if (lines > 1)
                             {
-                                currentYReactangle = dateStrLength.Height + bulletWidth;
+                                rowHeight = textSize.Height + padding;
                             }
                             else
                             {
-                                currentYReactangle = dateStrLength.Height * 2;
+                                rowHeight = textSize.Height * 2;
                             }
 
                             //Bullets
-                            RectangleF rectBullets = new RectangleF(currentX + (width / 16) / 2, currentY, (width / 16), currentYReactangle);
+                            RectangleF rectBullets = new RectangleF(currentX + (width / 16) / 2, currentY, (width / 16), rowHeight);
                             graphics.DrawString(Bullets, tableHeaderFont, BlackBrush, rectBullets, cellFormat);
 
                             //Text
-                            RectangleF rect = new RectangleF(currentX + (width / 16), currentY, width - (width / 16), currentYReactangle);
+                            RectangleF rect = new RectangleF(currentX + (width / 16), currentY, width - (width / 16), rowHeight);
                             graphics.DrawString(msg, tableDataFont, BlackBrush, rect, cellFormat);
 
                             printedEMFUserActionCount++;
                             i++;
-                            currentY += (int)currentYReactangle;
+                            currentY += (int)rowHeight;
                         }
                     }
                 }
@@ -592,8 +592,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     graphics.FillRectangle(Brushes.LightBlue, EmfCounterReportRectColor);
                     graphics.DrawString(emfColumnNameHeader, tableDataFont, BlackBrush, EmfCounterReportRect, cellFormat);
                 }
-                var recttt = new Rectangle(currentX, currentY, width, lineSpacing);
-                graphics.DrawRectangle(Pens.Black, recttt);
+                var headerRect = new Rectangle(currentX, currentY, width, lineSpacing);
+                graphics.DrawRectangle(Pens.Black, headerRect);
                 currentY += lineSpacing;
             }
             //header end
@@ -606,9 +606,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             int paddingheight = 5;
             // Marks the top of the body rows on this page. The outer frame and the column lines
             // are drawn from here when the page ends or the table finishes.
-            int Row_Boundry_Y = currentY;
+            int rowsTop = currentY;
             _EMF_MetaData metaData = null;
-            float currentYReactangle = 0f;
+            float rowHeight = 0f;
             if (listHolder != null)
             {
                 if (listHolder.List != null)
@@ -625,11 +625,11 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                 // The frame is closed on the partial page before leaving. The
                                 // column dividers start one line higher so they also pass through
                                 // the header row.
-                                var emfColumnRectPartial = new RectangleF(currentX, Row_Boundry_Y, width, currentY - Row_Boundry_Y);
+                                var emfColumnRectPartial = new RectangleF(currentX, rowsTop, width, currentY - rowsTop);
                                 graphics.DrawRectangle(Pens.Black, Rectangle.Round(emfColumnRectPartial));
                                 for (int index = 1; index <= 3; index++)
                                 {
-                                    graphics.DrawLine(Pens.Black, new PointF(currentX + index * (width / 4), Row_Boundry_Y - lineSpacing), new PointF(currentX + index * (width / 4), currentY));
+                                    graphics.DrawLine(Pens.Black, new PointF(currentX + index * (width / 4), rowsTop - lineSpacing), new PointF(currentX + index * (width / 4), currentY));
                                 }
                                 e.HasMorePages = true;
                                 return false;
@@ -916,42 +916,42 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                 if (j == 0)
                                 {
                                     readablestr = EMFHelper.GetLongText(DeviceEMFName, emfvalWithunit, emfWarningThresholdWithunit, emfErrorThresholdWithunit);
-                                    SizeF dateStrLength = graphics.MeasureString(readablestr, tableDataFont, (width / 4) - 2);
-                                    int lines = (int)Math.Round(dateStrLength.Height / tableDataFont.Height);
+                                    SizeF textSize = graphics.MeasureString(readablestr, tableDataFont, (width / 4) - 2);
+                                    int lines = (int)Math.Round(textSize.Height / tableDataFont.Height);
 
                                     // Multi-line rows get their height plus 5 units of padding;
                                     // single-line rows get double height. For example, with a
                                     // 15-unit font, a one-line row takes 30 units.
                                     if (lines > 1)
                                     {
-                                        currentYReactangle = dateStrLength.Height + paddingheight;
+                                        rowHeight = textSize.Height + paddingheight;
                                     }
                                     else
                                     {
-                                        currentYReactangle = dateStrLength.Height * 2;
+                                        rowHeight = textSize.Height * 2;
                                     }
                                 }
 
                                 // This cell rectangle is built but never drawn on; only the offset
                                 // text rectangle is used.
-                                RectangleF EmfCounterReportRectColor = new RectangleF(currentX + j * (width / 4), currentY, width / 4, currentYReactangle);
-                                RectangleF EmfCounterReportRect = new RectangleF(currentX + j * (width / 4) + 2, currentY + 2, width / 4, currentYReactangle);
+                                RectangleF EmfCounterReportRectColor = new RectangleF(currentX + j * (width / 4), currentY, width / 4, rowHeight);
+                                RectangleF EmfCounterReportRect = new RectangleF(currentX + j * (width / 4) + 2, currentY + 2, width / 4, rowHeight);
                                 graphics.DrawString(emfColumnNameHeader, tableDataFont, BlackBrush, EmfCounterReportRect, cellFormat);
                                 i1++;
                             }
                             printedEMFs++;
                             // Only a horizontal divider is drawn per row. The vertical lines and
                             // the outer border are added once the table or page ends.
-                            graphics.DrawLine(Pens.Black, new PointF(currentX, currentY + currentYReactangle), new PointF(currentX + width, currentY + currentYReactangle));
-                            currentY += (int)currentYReactangle;
+                            graphics.DrawLine(Pens.Black, new PointF(currentX, currentY + rowHeight), new PointF(currentX + width, currentY + rowHeight));
+                            currentY += (int)rowHeight;
 
                         }
 
-                        var emfColumnRect = new RectangleF(currentX, Row_Boundry_Y, width, currentY - Row_Boundry_Y);
+                        var emfColumnRect = new RectangleF(currentX, rowsTop, width, currentY - rowsTop);
                         graphics.DrawRectangle(Pens.Black, Rectangle.Round(emfColumnRect));
                         for (int index = 1; index <= 3; index++)
                         {
-                            graphics.DrawLine(Pens.Black, new PointF(currentX + index * (width / 4), Row_Boundry_Y - lineSpacing), new PointF(currentX + index * (width / 4), currentY));
+                            graphics.DrawLine(Pens.Black, new PointF(currentX + index * (width / 4), rowsTop - lineSpacing), new PointF(currentX + index * (width / 4), currentY));
                         }
                     }
                 }
