@@ -140,149 +140,149 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             // matters; a null resourceIDArg throws here.
             if (resourceIDArg.Contains("Front.Inlet"))
             {
-                retID.Device_ID = 1.ToString();
+                retID.Device_ID = ((int)Device_Enum.Front_Inlet).ToString();
                 deviceType = Device_Enum.Front_Inlet;
             }
             else if (resourceIDArg.Contains("Back.Inlet"))
             {
                 // Back inlet keeps its own Device_ID of 2 but shares the Front_Inlet counter table
                 // below, so both inlets resolve to the same EMF_ID set.
-                retID.Device_ID = 2.ToString();
+                retID.Device_ID = ((int)Device_Enum.Back_Inlet).ToString();
                 deviceType = Device_Enum.Front_Inlet;
             }
             else if (resourceIDArg.Contains("Front.Detector"))
             {
-                retID.Device_ID = 3.ToString();
+                retID.Device_ID = ((int)Device_Enum.Front_Detector).ToString();
                 deviceType = Device_Enum.Front_Detector;
             }
             else if (resourceIDArg.Contains("Back.Detector"))
             {
                 // All four detectors share the Front_Detector counter table; only Device_ID tells
                 // them apart.
-                retID.Device_ID = 4.ToString();
+                retID.Device_ID = ((int)Device_Enum.Back_Detector).ToString();
                 deviceType = Device_Enum.Front_Detector;
             }
             else if (resourceIDArg.Contains("Third.Detector"))
             {
-                retID.Device_ID = 5.ToString();
+                retID.Device_ID = ((int)Device_Enum.Third_Detector).ToString();
                 deviceType = Device_Enum.Front_Detector;
             }
             else if (resourceIDArg.Contains("Fourth.Detector"))
             {
-                retID.Device_ID = 6.ToString();
+                retID.Device_ID = ((int)Device_Enum.Fourth_Detector).ToString();
                 deviceType = Device_Enum.Front_Detector;
             }
             else if (resourceIDArg.Contains("Front.Injector"))
             {
-                retID.Device_ID = 19.ToString();
+                retID.Device_ID = ((int)Device_Enum.Front_Injector).ToString();
                 deviceType = Device_Enum.Front_Injector;
             }
             else if (resourceIDArg.Contains("Back.Injector"))
             {
                 // Both injectors share the Front_Injector counter table.
-                retID.Device_ID = 20.ToString();
+                retID.Device_ID = ((int)Device_Enum.Back_Injector).ToString();
                 deviceType = Device_Enum.Front_Injector;
             }
             else if (resourceIDArg.Contains("Column1"))
             {
                 // Device_ID values for columns are 21 to 26, after the injectors; every column
                 // uses the Column1 table.
-                retID.Device_ID = 21.ToString();
+                retID.Device_ID = ((int)Device_Enum.Column1).ToString();
                 deviceType = Device_Enum.Column1;
             }
             else if (resourceIDArg.Contains("Column2"))
             {
-                retID.Device_ID = 22.ToString();
+                retID.Device_ID = ((int)Device_Enum.Column2).ToString();
                 deviceType = Device_Enum.Column1;
             }
             else if (resourceIDArg.Contains("Column3"))
             {
-                retID.Device_ID = 23.ToString();
+                retID.Device_ID = ((int)Device_Enum.Column3).ToString();
                 deviceType = Device_Enum.Column1;
             }
             else if (resourceIDArg.Contains("Column4"))
             {
-                retID.Device_ID = 24.ToString();
+                retID.Device_ID = ((int)Device_Enum.Column4).ToString();
                 deviceType = Device_Enum.Column1;
             }
             else if (resourceIDArg.Contains("Column5"))
             {
-                retID.Device_ID = 25.ToString();
+                retID.Device_ID = ((int)Device_Enum.Column5).ToString();
                 deviceType = Device_Enum.Column1;
             }
             else if (resourceIDArg.Contains("Column6"))
             {
-                retID.Device_ID = 26.ToString();
+                retID.Device_ID = ((int)Device_Enum.Column6).ToString();
                 deviceType = Device_Enum.Column1;
             }
             else if (resourceIDArg.Contains("Valve1") && !resourceIDArg.Contains("Valve10") && !resourceIDArg.Contains("Valve11") && !resourceIDArg.Contains("Valve12"))
             {
                 // Valves take Device_ID 7 to 18 and all use the Valve1 table.
-                retID.Device_ID = 7.ToString();
+                retID.Device_ID = ((int)Device_Enum.Valve1).ToString();
                 deviceType = Device_Enum.Valve1;
             }
             else if (resourceIDArg.Contains("Valve2"))
             {
-                retID.Device_ID = 8.ToString();
+                retID.Device_ID = ((int)Device_Enum.Valve2).ToString();
                 deviceType = Device_Enum.Valve1;
             }
             else if (resourceIDArg.Contains("Valve3"))
             {
-                retID.Device_ID = 9.ToString();
+                retID.Device_ID = ((int)Device_Enum.Valve3).ToString();
                 deviceType = Device_Enum.Valve1;
             }
             else if (resourceIDArg.Contains("Valve4"))
             {
-                retID.Device_ID = 10.ToString();
+                retID.Device_ID = ((int)Device_Enum.Valve4).ToString();
                 deviceType = Device_Enum.Valve1;
             }
             else if (resourceIDArg.Contains("Valve5"))
             {
-                retID.Device_ID = 11.ToString();
+                retID.Device_ID = ((int)Device_Enum.Valve5).ToString();
                 deviceType = Device_Enum.Valve1;
             }
             else if (resourceIDArg.Contains("Valve6"))
             {
-                retID.Device_ID = 12.ToString();
+                retID.Device_ID = ((int)Device_Enum.Valve6).ToString();
                 deviceType = Device_Enum.Valve1;
             }
             else if (resourceIDArg.Contains("Valve7"))
             {
-                retID.Device_ID = 13.ToString();
+                retID.Device_ID = ((int)Device_Enum.Valve7).ToString();
                 deviceType = Device_Enum.Valve1;
             }
             else if (resourceIDArg.Contains("Valve8"))
             {
-                retID.Device_ID = 14.ToString();
+                retID.Device_ID = ((int)Device_Enum.Valve8).ToString();
                 deviceType = Device_Enum.Valve1;
             }
             else if (resourceIDArg.Contains("Valve9"))
             {
                 // Any text holding "Valve10", "Valve11" or "Valve12" also holds "Valve1", so the
                 // Valve1 branch leaves those three to their own branches below.
-                retID.Device_ID = 15.ToString();
+                retID.Device_ID = ((int)Device_Enum.Valve9).ToString();
                 deviceType = Device_Enum.Valve1;
             }
             else if (resourceIDArg.Contains("Valve10"))
             {
-                retID.Device_ID = 16.ToString();
+                retID.Device_ID = ((int)Device_Enum.Valve10).ToString();
                 deviceType = Device_Enum.Valve1;
             }
             else if (resourceIDArg.Contains("Valve11"))
             {
-                retID.Device_ID = 17.ToString();
+                retID.Device_ID = ((int)Device_Enum.Valve11).ToString();
                 deviceType = Device_Enum.Valve1;
             }
             else if (resourceIDArg.Contains("Valve12"))
             {
-                retID.Device_ID = 18.ToString();
+                retID.Device_ID = ((int)Device_Enum.Valve12).ToString();
                 deviceType = Device_Enum.Valve1;
             }
             else if (resourceIDArg.Contains("UserDefined"))
             {
                 // A UserDefined device gets a Device_ID, but no counter table below sets an EMF_ID
                 // for it, so the method returns null for it.
-                retID.Device_ID = 27.ToString();
+                retID.Device_ID = ((int)Device_Enum.UserDefined).ToString();
                 deviceType = Device_Enum.UserDefined;
             }
 
@@ -293,71 +293,71 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             {
                 if (resourceIDArg.Contains("Liner.Injections"))
                 {
-                    retID.EMF_ID = 2.ToString();
+                    retID.EMF_ID = ((int)Inlet_EMF.Liner_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Septum.Injections"))
                 {
-                    retID.EMF_ID = 1.ToString();
+                    retID.EMF_ID = ((int)Inlet_EMF.Septum_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("GoldSeal.Injections"))
                 {
-                    retID.EMF_ID = 3.ToString();
+                    retID.EMF_ID = ((int)Inlet_EMF.GoldSeal_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Liner_O_Ring.Injections"))
                 {
-                    retID.EMF_ID = 4.ToString();
+                    retID.EMF_ID = ((int)Inlet_EMF.Liner_O_Ring_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("SplitVentTrap.Injections"))
                 {
-                    retID.EMF_ID = 5.ToString();
+                    retID.EMF_ID = ((int)Inlet_EMF.SplitVentTrap_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("TopWeldmentO_Ring.Injections"))
                 {
-                    retID.EMF_ID = 6.ToString();
+                    retID.EMF_ID = ((int)Inlet_EMF.TopWeldmentO_Ring_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("ColumnAdapterSilverSeal.Injections"))
                 {
-                    retID.EMF_ID = 7.ToString();
+                    retID.EMF_ID = ((int)Inlet_EMF.ColumnAdapterSilverSeal_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("TeflonFerrule.Injections"))
                 {
-                    retID.EMF_ID = 8.ToString();
+                    retID.EMF_ID = ((int)Inlet_EMF.TeflonFerrule_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Septumless_Head.Injections"))
                 {
-                    retID.EMF_ID = 9.ToString();
+                    retID.EMF_ID = ((int)Inlet_EMF.Septumless_Head_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
 				else if (resourceIDArg.Contains("Inlet_Cryo_Cooling_Cycles"))
                 {
                     // Inlet_Cryo_Cooling_Cycles is a plain count, stored as INT_TYPE like the
                     // injection counters.
-                    retID.EMF_ID = 10.ToString();
+                    retID.EMF_ID = ((int)Inlet_EMF.Inlet_Cryo_Cooling_Cycles).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("GoldSeal.Age"))
                 {
                     // The Age counters hold seconds; getEMFPrintValue treats UINT_SECONDS_TYPE as
                     // seconds since 1970 and shows the time elapsed since then.
-                    retID.EMF_ID = 11.ToString();
+                    retID.EMF_ID = ((int)Inlet_EMF.GoldSeal_Age).ToString();
                     retID.Type = _EMF_Type.UINT_SECONDS_TYPE;
                 }
                 else if (resourceIDArg.Contains("Liner_Age"))
                 {
-                    retID.EMF_ID = 12.ToString();
+                    retID.EMF_ID = ((int)Inlet_EMF.Liner_Age).ToString();
                     retID.Type = _EMF_Type.UINT_SECONDS_TYPE;
                 }
                 else if (resourceIDArg.Contains("O_ring.Age"))
                 {
-                    retID.EMF_ID = 13.ToString();
+                    retID.EMF_ID = ((int)Inlet_EMF.O_ring_Age).ToString();
                     retID.Type = _EMF_Type.UINT_SECONDS_TYPE;
                 }
             }
@@ -373,80 +373,80 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 // keys, and neither contains the other, so their order does not change the result.
                 if (resourceIDArg.Contains("CollectorAssembly.Injections"))
                 {
-                    retID.EMF_ID = 1.ToString();
+                    retID.EMF_ID = ((int)Detector_EMF.CollectorAssembly_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Jet.Injections"))
                 {
-                    retID.EMF_ID = 2.ToString();
+                    retID.EMF_ID = ((int)Detector_EMF.Jet_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Ignitor.On"))
                 {
                     // Counters ending in ".On" are on-times, stored as UINT_MILLISECONDS_TYPE.
-                    retID.EMF_ID = 3.ToString();
+                    retID.EMF_ID = ((int)Detector_EMF.Ignitor_On).ToString();
                     retID.Type = _EMF_Type.UINT_MILLISECONDS_TYPE;
                 }
                 else if (resourceIDArg.Contains("SwitchingSolenoid.On"))
                 {
-                    retID.EMF_ID = 4.ToString();
+                    retID.EMF_ID = ((int)Detector_EMF.SwitchingSolenoid_On).ToString();
                     retID.Type = _EMF_Type.UINT_MILLISECONDS_TYPE;
                 }
                 else if (resourceIDArg.Contains("Filament.On"))
                 {
-                    retID.EMF_ID = 5.ToString();
+                    retID.EMF_ID = ((int)Detector_EMF.Filament_On).ToString();
                     retID.Type = _EMF_Type.UINT_MILLISECONDS_TYPE;
                 }
                 else if (resourceIDArg.Contains("InsertLiner.Injections"))
                 {
-                    retID.EMF_ID = 6.ToString();
+                    retID.EMF_ID = ((int)Detector_EMF.InsertLiner_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("TimeSinceWipeTest"))
                 {
-                    retID.EMF_ID = 7.ToString();
+                    retID.EMF_ID = ((int)Detector_EMF.TimeSinceWipeTest).ToString();
                     retID.Type = _EMF_Type.UINT_SECONDS_TYPE;
                 }
                 else if (resourceIDArg.Contains("Bead.Injections"))
                 {
-                    retID.EMF_ID = 8.ToString();
+                    retID.EMF_ID = ((int)Detector_EMF.Bead_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Ceramics.Injections"))
                 {
-                    retID.EMF_ID = 9.ToString();
+                    retID.EMF_ID = ((int)Detector_EMF.Ceramics_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Bead.BaselineOffset"))
                 {
                     // Bead baseline and current readings are floating-point values, so they are
                     // stored as DOUBLE_TYPE.
-                    retID.EMF_ID = 10.ToString();
+                    retID.EMF_ID = ((int)Detector_EMF.Bead_BaselineOffset).ToString();
                     retID.Type = _EMF_Type.DOUBLE_TYPE;
                 }
                 else if (resourceIDArg.Contains("Bead.BaselineVoltage"))
                 {
-                    retID.EMF_ID = 11.ToString();
+                    retID.EMF_ID = ((int)Detector_EMF.Bead_BaselineVoltage).ToString();
                     retID.Type = _EMF_Type.DOUBLE_TYPE;
                 }
                 else if (resourceIDArg.Contains("Bead.IntegralOfCurrent"))
                 {
-                    retID.EMF_ID = 12.ToString();
+                    retID.EMF_ID = ((int)Detector_EMF.Bead_IntegralOfCurrent).ToString();
                     retID.Type = _EMF_Type.DOUBLE_TYPE;
                 }
                 else if (resourceIDArg.Contains("Bead.On"))
                 {
-                    retID.EMF_ID = 13.ToString();
+                    retID.EMF_ID = ((int)Detector_EMF.Bead_On).ToString();
                     retID.Type = _EMF_Type.UINT_MILLISECONDS_TYPE;
                 }
                 else if (resourceIDArg.Contains("Ignitor.Injections"))
                 {
-                    retID.EMF_ID = 14.ToString();
+                    retID.EMF_ID = ((int)Detector_EMF.Ignitor_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("PhotomultiplierTube.On"))
                 {
-                    retID.EMF_ID = 15.ToString();
+                    retID.EMF_ID = ((int)Detector_EMF.PhotomultiplierTube_On).ToString();
                     retID.Type = _EMF_Type.UINT_MILLISECONDS_TYPE;
                 }
             }
@@ -460,42 +460,42 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 // Column 
                 if (resourceIDArg.Contains("Injections"))
                 {
-                    retID.EMF_ID = 1.ToString();
+                    retID.EMF_ID = ((int)Column_EMF.Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("OvenCycles"))
                 {
-                    retID.EMF_ID = 2.ToString();
+                    retID.EMF_ID = ((int)Column_EMF.OvenCycles).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Length"))
                 {
-                    retID.EMF_ID = 3.ToString();
+                    retID.EMF_ID = ((int)Column_EMF.Length).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Run_Count"))
                 {
-                    retID.EMF_ID = 4.ToString();
+                    retID.EMF_ID = ((int)Column_EMF.Run_Count).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Time_over_programmed_Max"))
                 {
-                    retID.EMF_ID = 5.ToString();
+                    retID.EMF_ID = ((int)Column_EMF.Time_over_programmed_Max).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Time_over_Max_temperature"))
                 {
-                    retID.EMF_ID = 6.ToString();
+                    retID.EMF_ID = ((int)Column_EMF.Time_over_Max_temperature).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Max_applied_temperature"))
                 {
-                    retID.EMF_ID = 7.ToString();
+                    retID.EMF_ID = ((int)Column_EMF.Max_applied_temperature).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("On_time"))
                 {
-                    retID.EMF_ID = 8.ToString();
+                    retID.EMF_ID = ((int)Column_EMF.On_time).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
             }
@@ -507,23 +507,23 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 // Front Injector
                 if (resourceIDArg.Contains("Syringe.Injections"))
                 {
-                    retID.EMF_ID = 1.ToString();
+                    retID.EMF_ID = ((int)Injector_EMF.Syringe_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Tower.Injections"))
                 {
-                    retID.EMF_ID = 2.ToString();
+                    retID.EMF_ID = ((int)Injector_EMF.Tower_Injections).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Syringe.Age"))
                 {
                     // Syringe.Age is a seconds value, unlike the two injection counts before it.
-                    retID.EMF_ID = 3.ToString();
+                    retID.EMF_ID = ((int)Injector_EMF.Syringe_Age).ToString();
                     retID.Type = _EMF_Type.UINT_SECONDS_TYPE;
                 }
                 else if (resourceIDArg.Contains("TotalPlungerMoves"))
                 {
-                    retID.EMF_ID = 4.ToString();
+                    retID.EMF_ID = ((int)Injector_EMF.TotalPlungerMoves).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
             }
@@ -537,13 +537,13 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 if (resourceIDArg.Contains("Rotor.Activations"))
                 {
                     // For Valve EMF.. If this string was contained, EMF ID was null so... EMF ID will be "1"                    
-                    retID.EMF_ID = 1.ToString();
+                    retID.EMF_ID = ((int)Valve_EMF.Rotor_Activations).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 else if (resourceIDArg.Contains("Solenoid.Activations"))
                 {
                     // For Valve EMF.. If this string was contained, EMF ID was null so... EMF ID will be "2"
-                    retID.EMF_ID = 2.ToString();
+                    retID.EMF_ID = ((int)Valve_EMF.Solenoid_Activations).ToString();
                     retID.Type = _EMF_Type.INT_TYPE;
                 }
                 // Max_Temperature
@@ -551,7 +551,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 {
                     // Max_Temperature is DOUBLE_TYPE. getEMFPrintValue appends Injection_Unit to
                     // every double-typed value, including this one.
-                    retID.EMF_ID = 3.ToString();
+                    retID.EMF_ID = ((int)Valve_EMF.Valve_Max_Temperature).ToString();
                     retID.Type = _EMF_Type.DOUBLE_TYPE;
                 }
             }
@@ -686,12 +686,12 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 // request by RESET_EMF
                 case ControlRequestItemType.EMFReset:
                     // Deserialize
-                    _EMF_ID_Type thresholdID = Agilent.Analytical.GC7890.Utility.GetFromXml<_EMF_ID_Type>(request.ParamsXml);
+                    _EMF_ID_Type resetID = Agilent.Analytical.GC7890.Utility.GetFromXml<_EMF_ID_Type>(request.ParamsXml);
 
                     // Reset has only one ID, so it always fills slot 0. If the XML gives no ID
-                    // object, thresholdID is null and this line throws.
+                    // object, resetID is null and this line throws.
                     logBuff[0] = string.Format(EMFUtility.ResetEMF_LogMessage,
-                                               (getDeviceName(thresholdID.Device_ID, thresholdID.Device_ID_Label) + " " + getEMFName(thresholdID.Device_ID, thresholdID.EMF_ID, thresholdID.EMF_ID_Label)));
+                                               (getDeviceName(resetID.Device_ID, resetID.Device_ID_Label) + " " + getEMFName(resetID.Device_ID, resetID.EMF_ID, resetID.EMF_ID_Label)));
                     break;
                 default:
                     break;
@@ -868,7 +868,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     // is a moment in 2001, so the displayed age is the time from then to now.
                     DateTime ageDateTime = new DateTime(1970, 1, 1);
 
-                    ageDateTime = ageDateTime.AddSeconds((double)totalSecs);
+                    ageDateTime = ageDateTime.AddSeconds(totalSecs);
 
                     DateTime currentDateTime = DateTime.Now;
 
