@@ -463,8 +463,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 // For a non-negative count, the fallback range always contains it; a count of 250
                 // gives 0 to 350.
                 EMFValueProgressBar.Minimum = 0;
-                EMFValueProgressBar.Maximum = (int)EMF.Value.IntValue + 100;
-                EMFValueProgressBar.Value = (int)EMF.Value.IntValue;
+                EMFValueProgressBar.Maximum = EMF.Value.IntValue + 100;
+                EMFValueProgressBar.Value = EMF.Value.IntValue;
                 EMFValueProgressBar.ProgressBarColor = System.Drawing.Color.Green;
             }
 
@@ -492,7 +492,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         break;
                     case _EMF_Type.Age:
                         {
-                            string emfValueString = null;
+                            string unitString = null;
                             // Age values are seconds since 1970-01-01, and the label shows the
                             // time elapsed since that moment. A value of 86400 marks 1970-01-02,
                             // so it reads as one day a day after that date, two days the day
@@ -506,12 +506,12 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                             // Because the result depends on the clock, this label changes on every
                             // timer refresh even when the EMF value stays the same.
                             TimeSpan timeDiff = DateTime.Now.ToUniversalTime() - startTime;
-                            EMFValueLabel.Text = timeDiff.ToReadableString(out emfValueString);
+                            EMFValueLabel.Text = timeDiff.ToReadableString(out unitString);
                             // ToReadableString returns the number and passes the unit out. A null
                             // unit shows Unspecified.
-                            if (null != emfValueString)
+                            if (null != unitString)
                             {
-                                EMF_Unit_label.Text = emfValueString;
+                                EMF_Unit_label.Text = unitString;
                                 fontForItalicUI = EMF_Unit_label.Font.Italic ? EMF_Unit_label.Font : new Font(EMF_Unit_label.Font.FontFamily, EMF_Unit_label.Font.Size, FontStyle.Italic);
                                 EMF_Unit_label.Font = fontForItalicUI;
                             }
@@ -523,7 +523,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         break;
                     case _EMF_Type.RunningTime:
                         {
-                            string emfValueString = null;
+                            string unitString = null;
                             TimeSpan timeDiff = new TimeSpan(0, 0, 0);
                             timeDiff = timeDiff.getTimeSpanFromUInt(EMF.Value.UIntValue);
 
@@ -541,11 +541,11 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                 }
                             }
 
-                            EMFValueLabel.Text = timeDiff.ToReadableString(out emfValueString);
+                            EMFValueLabel.Text = timeDiff.ToReadableString(out unitString);
 
-                            if (null != emfValueString)
+                            if (null != unitString)
                             {
-                                EMF_Unit_label.Text = emfValueString;
+                                EMF_Unit_label.Text = unitString;
                                 fontForItalicUI = EMF_Unit_label.Font.Italic ? EMF_Unit_label.Font : new Font(EMF_Unit_label.Font.FontFamily, EMF_Unit_label.Font.Size, FontStyle.Italic);
                                 EMF_Unit_label.Font = fontForItalicUI;
                             }

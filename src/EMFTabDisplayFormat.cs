@@ -662,7 +662,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     String labelName = DevEnum.LocalizedString();
                     // Index 0 is the GreenBall image, the first one added to the tab image list in
                     // the constructor.
-                    newTab.ImageIndex = 0;
+                    newTab.ImageIndex = EMFUtilityClass.Clean_TabImageIndex;
                     if (!String.IsNullOrEmpty(labelName))
                     {
                         newTab.Text = labelName;
@@ -1056,9 +1056,9 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 //Now remove the user control from the GUI.
                 if (component.EMFListLayout.InvokeRequired)
                 {
-                    RemoveControlFromFlowPanelDelegate threadMethode = new RemoveControlFromFlowPanelDelegate(this.RemoveControlFromFlowPanel);
+                    RemoveControlFromFlowPanelDelegate threadMethod = new RemoveControlFromFlowPanelDelegate(this.RemoveControlFromFlowPanel);
 
-                    this.Invoke(threadMethode, ctrl, component.EMFListLayout);
+                    this.Invoke(threadMethod, ctrl, component.EMFListLayout);
                 }
                 else
                 {
@@ -1329,13 +1329,13 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     return; // no list from device, no list from input, alvida!
                 }
             }
-            foreach (_EMF_ID_Type c in list)
+            foreach (_EMF_ID_Type emfID in list)
             {
                 _EMF_MetaData md = null;
                 try
                 {
                     if (m_MetaDataDictionary != null)
-                        md = m_MetaDataDictionary[EMFWrapper.generateHashCode(c.Device_ID, c.EMF_ID)];
+                        md = m_MetaDataDictionary[EMFWrapper.generateHashCode(emfID.Device_ID, emfID.EMF_ID)];
                 }
                 catch (KeyNotFoundException)
                 {
@@ -1348,27 +1348,27 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 if (ResetEMFRequest != null)
                 {
                     // If we have it on the display, then get the value from that control.
-                    EMFWrapper s = new EMFWrapper();
+                    EMFWrapper lookupKey = new EMFWrapper();
                     _EMF_ValueType val = null;
-                    s.Id = c;
+                    lookupKey.Id = emfID;
 
                     // If the EMF is being displayed, get the value from it.
                     // Otherwise, reset with null.
-                    if (m_EMFControlDict.ContainsKey(s))
+                    if (m_EMFControlDict.ContainsKey(lookupKey))
                     {
-                        EMFDisplay ed = m_EMFControlDict[s] as EMFDisplay;
+                        EMFDisplay ed = m_EMFControlDict[lookupKey] as EMFDisplay;
                         if (ed != null)
                         {
-                            ResetEMFRequest(c, ed.EMF.Value);
+                            ResetEMFRequest(emfID, ed.EMF.Value);
                         }
                         else
                         {
-                            ResetEMFRequest(c, null);
+                            ResetEMFRequest(emfID, null);
                         }
                     }
                     else
                     {
-                        ResetEMFRequest(c, null);
+                        ResetEMFRequest(emfID, null);
                     }
                 }
             }
@@ -1429,7 +1429,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         {
             Brush headerColor = null;
             e.DrawBackground();
-            Font s = e.Font;
+            Font tabFont = e.Font;
             if (e.Index == this.EMFTabControl.SelectedIndex)
             {
                 // The selected tab is drawn on white; the others are drawn on LightGray at alpha
@@ -1455,7 +1455,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 headerColor = new SolidBrush(m_TabHeaderColor[this.EMFTabControl.TabPages[e.Index]]);
                 if (m_TabHeaderColor[this.EMFTabControl.TabPages[e.Index]] == Color.DarkRed)
                 {
-                    s = new Font(e.Font, FontStyle.Bold);
+                    tabFont = new Font(e.Font, FontStyle.Bold);
                 }
             }
             catch (KeyNotFoundException)
@@ -1464,10 +1464,10 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             }
             // The text is centered in the tab bounds and dropped 1 px. For example, a 100 px wide
             // tab with 40 px of text starts 30 px from the left edge.
-            e.Graphics.DrawString(this.EMFTabControl.TabPages[e.Index].Text, s, headerColor, e.Bounds.Left + (e.Bounds.Width - sz.Width) / 2, e.Bounds.Top + (e.Bounds.Height - sz.Height) / 2 + 1);
+            e.Graphics.DrawString(this.EMFTabControl.TabPages[e.Index].Text, tabFont, headerColor, e.Bounds.Left + (e.Bounds.Width - sz.Width) / 2, e.Bounds.Top + (e.Bounds.Height - sz.Height) / 2 + 1);
             headerColor.Dispose();
-            if (s != e.Font)
-                s.Dispose();
+            if (tabFont != e.Font)
+                tabFont.Dispose();
 
             Rectangle r = e.Bounds;
             // Offset then Inflate moves the top down 2 px and shortens the height by 2: bounds (0,
