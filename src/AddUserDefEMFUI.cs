@@ -121,119 +121,119 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace {
       public void SetupUI(GC_Configuration config) {
          PrimaryEMFListBox.Items.Clear();
 
-         PrimaryCntrList a = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Run_Counter);
-         PrimaryEMFListBox.Items.Add(a);
+         PrimaryCntrList runCounter = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Run_Counter);
+         PrimaryEMFListBox.Items.Add(runCounter);
 
-         PrimaryCntrList b = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Back_Detector_Counter);
-         PrimaryEMFListBox.Items.Add(b);
+         PrimaryCntrList backDetector = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Back_Detector_Counter);
+         PrimaryEMFListBox.Items.Add(backDetector);
 
-         PrimaryCntrList c = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Back_Inlet_Counter);
-         PrimaryEMFListBox.Items.Add(c);
+         PrimaryCntrList backInlet = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Back_Inlet_Counter);
+         PrimaryEMFListBox.Items.Add(backInlet);
 
-         PrimaryCntrList d = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Back_Inlet_Cryo_Cycles);
-         PrimaryEMFListBox.Items.Add(d);
+         PrimaryCntrList backInletCryo = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Back_Inlet_Cryo_Cycles);
+         PrimaryEMFListBox.Items.Add(backInletCryo);
 
-         PrimaryCntrList e = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Column1_Counter);
-         PrimaryEMFListBox.Items.Add(e);
+         PrimaryCntrList column1 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Column1_Counter);
+         PrimaryEMFListBox.Items.Add(column1);
 
-         PrimaryCntrList f = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Column2_Counter);
-         PrimaryEMFListBox.Items.Add(f);
+         PrimaryCntrList column2 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Column2_Counter);
+         PrimaryEMFListBox.Items.Add(column2);
 
-         PrimaryCntrList g = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Column3_Counter);
-         PrimaryEMFListBox.Items.Add(g);
+         PrimaryCntrList column3 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Column3_Counter);
+         PrimaryEMFListBox.Items.Add(column3);
 
-         PrimaryCntrList h = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Column4_Counter);
-         PrimaryEMFListBox.Items.Add(h);
+         PrimaryCntrList column4 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Column4_Counter);
+         PrimaryEMFListBox.Items.Add(column4);
 
-         PrimaryCntrList i = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Column5_Counter);
-         PrimaryEMFListBox.Items.Add(i);
+         PrimaryCntrList column5 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Column5_Counter);
+         PrimaryEMFListBox.Items.Add(column5);
 
-         PrimaryCntrList j = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Column6_Counter);
-         PrimaryEMFListBox.Items.Add(j);
+         PrimaryCntrList column6 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Column6_Counter);
+         PrimaryEMFListBox.Items.Add(column6);
 
-         PrimaryCntrList k = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Fourth_Detector_Counter);
-         PrimaryEMFListBox.Items.Add(k);
+         PrimaryCntrList fourthDetector = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Fourth_Detector_Counter);
+         PrimaryEMFListBox.Items.Add(fourthDetector);
 
-         PrimaryCntrList l = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Front_Detector_Counter);
-         PrimaryEMFListBox.Items.Add(l);
+         PrimaryCntrList frontDetector = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Front_Detector_Counter);
+         PrimaryEMFListBox.Items.Add(frontDetector);
 
-         PrimaryCntrList m = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Front_Inlet_Counter);
-         PrimaryEMFListBox.Items.Add(m);
+         PrimaryCntrList frontInlet = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Front_Inlet_Counter);
+         PrimaryEMFListBox.Items.Add(frontInlet);
 
-         PrimaryCntrList n = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Front_Inlet_Cryo_Cycles);
-         PrimaryEMFListBox.Items.Add(n);
+         PrimaryCntrList frontInletCryo = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Front_Inlet_Cryo_Cycles);
+         PrimaryEMFListBox.Items.Add(frontInletCryo);
 
-         PrimaryCntrList o = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.GSV_1_Counter);
-         PrimaryEMFListBox.Items.Add(o);
+         PrimaryCntrList gsv1 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.GSV_1_Counter);
+         PrimaryEMFListBox.Items.Add(gsv1);
 
-         PrimaryCntrList p = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.GSV_2_Counter);
-         PrimaryEMFListBox.Items.Add(p);
+         PrimaryCntrList gsv2 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.GSV_2_Counter);
+         PrimaryEMFListBox.Items.Add(gsv2);
 
-         PrimaryCntrList q = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Oven_Cryo_Cycles);
-         PrimaryEMFListBox.Items.Add(q);
+         PrimaryCntrList ovenCryo = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Oven_Cryo_Cycles);
+         PrimaryEMFListBox.Items.Add(ovenCryo);
 
-         PrimaryCntrList r = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Third_Detector_Counter);
-         PrimaryEMFListBox.Items.Add(r);
+         PrimaryCntrList thirdDetector = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Third_Detector_Counter);
+         PrimaryEMFListBox.Items.Add(thirdDetector);
 
-         PrimaryCntrList s = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve1_Counter);
-         PrimaryEMFListBox.Items.Add(s);
+         PrimaryCntrList valve1 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve1_Counter);
+         PrimaryEMFListBox.Items.Add(valve1);
 
-         PrimaryCntrList t = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve2_Counter);
-         PrimaryEMFListBox.Items.Add(t);
+         PrimaryCntrList valve2 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve2_Counter);
+         PrimaryEMFListBox.Items.Add(valve2);
 
-         PrimaryCntrList u = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve3_Counter);
-         PrimaryEMFListBox.Items.Add(u);
+         PrimaryCntrList valve3 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve3_Counter);
+         PrimaryEMFListBox.Items.Add(valve3);
 
-         PrimaryCntrList v = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve4_Counter);
-         PrimaryEMFListBox.Items.Add(v);
+         PrimaryCntrList valve4 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve4_Counter);
+         PrimaryEMFListBox.Items.Add(valve4);
 
-         PrimaryCntrList w = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve5_Counter);
-         PrimaryEMFListBox.Items.Add(w);
+         PrimaryCntrList valve5 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve5_Counter);
+         PrimaryEMFListBox.Items.Add(valve5);
 
-         PrimaryCntrList y = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve6_Counter);
-         PrimaryEMFListBox.Items.Add(y);
+         PrimaryCntrList valve6 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve6_Counter);
+         PrimaryEMFListBox.Items.Add(valve6);
 
-         PrimaryCntrList z = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve7_Counter);
-         PrimaryEMFListBox.Items.Add(z);
+         PrimaryCntrList valve7 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve7_Counter);
+         PrimaryEMFListBox.Items.Add(valve7);
 
-         PrimaryCntrList aa = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve8_Counter);
-         PrimaryEMFListBox.Items.Add(aa);
+         PrimaryCntrList valve8 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve8_Counter);
+         PrimaryEMFListBox.Items.Add(valve8);
 
          // Valves 9 to 12 need both the Specified flag and the value set; an unspecified flag
          // counts as no extra valve box. They sit after Valve8, so the index of every later entry
          // shifts with configuration.
          if(config != null && config.Fixed.BaxterConfiguredSpecified && config.Fixed.BaxterConfigured)
          {
-            PrimaryCntrList ab= new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve9_Counter);
-            PrimaryEMFListBox.Items.Add(ab);
+            PrimaryCntrList valve9= new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve9_Counter);
+            PrimaryEMFListBox.Items.Add(valve9);
 
-            PrimaryCntrList ac = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve10_Counter);
-            PrimaryEMFListBox.Items.Add(ac);
+            PrimaryCntrList valve10 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve10_Counter);
+            PrimaryEMFListBox.Items.Add(valve10);
 
-            PrimaryCntrList ad = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve11_Counter);
-            PrimaryEMFListBox.Items.Add(ad);
+            PrimaryCntrList valve11 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve11_Counter);
+            PrimaryEMFListBox.Items.Add(valve11);
 
-            PrimaryCntrList ae = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve12_Counter);
-            PrimaryEMFListBox.Items.Add(ae);
+            PrimaryCntrList valve12 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Valve12_Counter);
+            PrimaryEMFListBox.Items.Add(valve12);
          }
 
-         PrimaryCntrList ab1 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Front_Injector_Counter);
-         PrimaryEMFListBox.Items.Add(ab1);
+         PrimaryCntrList frontInjector = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Front_Injector_Counter);
+         PrimaryEMFListBox.Items.Add(frontInjector);
 
-         PrimaryCntrList ab2 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Back_Injector_Counter);
-         PrimaryEMFListBox.Items.Add(ab2);
+         PrimaryCntrList backInjector = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Back_Injector_Counter);
+         PrimaryEMFListBox.Items.Add(backInjector);
 
-         PrimaryCntrList ac1 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Front_Headspace_Run_Counter);
-         PrimaryEMFListBox.Items.Add(ac1);
+         PrimaryCntrList frontHeadspaceRuns = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Front_Headspace_Run_Counter);
+         PrimaryEMFListBox.Items.Add(frontHeadspaceRuns);
 
-         PrimaryCntrList ad1 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Front_Headspace_Total_On_Time);
-         PrimaryEMFListBox.Items.Add(ad1);
+         PrimaryCntrList frontHeadspaceOnTime = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Front_Headspace_Total_On_Time);
+         PrimaryEMFListBox.Items.Add(frontHeadspaceOnTime);
 
-         PrimaryCntrList ae1 = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Back_Headspace_Run_Counter);
-         PrimaryEMFListBox.Items.Add(ae1);
+         PrimaryCntrList backHeadspaceRuns = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Back_Headspace_Run_Counter);
+         PrimaryEMFListBox.Items.Add(backHeadspaceRuns);
 
-         PrimaryCntrList daf = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Back_Headspace_Total_On_Time);
-         PrimaryEMFListBox.Items.Add(daf);
+         PrimaryCntrList backHeadspaceOnTime = new PrimaryCntrList(EMF_PRIMARY_COUNTER_TYPE.Back_Headspace_Total_On_Time);
+         PrimaryEMFListBox.Items.Add(backHeadspaceOnTime);
 
          // Index 1 is the second entry added above (Back_Detector_Counter). It exists in every
          // configuration because the fixed entries come first.
