@@ -17,13 +17,13 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         /// Maps each display name back to its ID. Names must be unique, because the checked list
         /// hands back only the text.
         /// </summary>
-        Dictionary<String, _EMF_ID_Type> m_IDDictrionay;
+        Dictionary<String, _EMF_ID_Type> m_IDDictionary;
         #endregion
         #region constructors
         public CustomEMFSelect(System.Collections.Generic.List<_EMF_ID_Type> list)
         {
             List<_EMF_ID_Type> checkedItems = new List<_EMF_ID_Type>();
-            m_IDDictrionay = new Dictionary<string, _EMF_ID_Type>();
+            m_IDDictionary = new Dictionary<string, _EMF_ID_Type>();
             InitializeComponent();
             EMFList.Items.Clear();
             String checkedItemStr = EMFUISettings.CustomAction_EMFList;
@@ -40,7 +40,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 {
                     // If two IDs give the same display name, the later one replaces the earlier,
                     // but both rows still appear in the list.
-                    m_IDDictrionay[emfname] = id;
+                    m_IDDictionary[emfname] = id;
                     //Need the list of ID's that were checked last time, to fill in the entries
                     _EMF_ID_Type found = null;
                     if(checkedItems != null)
@@ -72,7 +72,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 {
                     // A checked name with no dictionary entry is left out of the saved list
                     // instead of stopping the save.
-                    tempID = m_IDDictrionay[(String)item];
+                    tempID = m_IDDictionary[(String)item];
                     ids.Add(tempID);
                 }
                 catch (KeyNotFoundException) { }

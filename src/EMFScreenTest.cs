@@ -129,11 +129,11 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             // Only the empty string is caught here; null goes on to the parser.
             if (EMFStatusXml != string.Empty)
             {
-                EMFListHolder EMFList = Utility.GetFromXml<EMFListHolder>(EMFStatusXml);
+                EMFListHolder listHolder = Utility.GetFromXml<EMFListHolder>(EMFStatusXml);
                 // A failed parse, a missing list and a zero-length list all get the same message.
-                if ((EMFList != null) && (EMFList.List != null) && (EMFList.List.Length != 0))
+                if ((listHolder != null) && (listHolder.List != null) && (listHolder.List.Length != 0))
                 {
-                    foreach (EMF emf in EMFList.List)
+                    foreach (EMF emf in listHolder.List)
                     {
                         try
                         {
@@ -277,7 +277,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
         #region EmfList
         private void EmfList_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Clearing the list in setEMFData also raises this event with nothing selected, so a
+            // Clearing the list in setEMFxml also raises this event with nothing selected, so a
             // null selection has to return here before the cast.
             if (EmfList.SelectedItem == null)
             {

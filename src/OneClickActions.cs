@@ -82,29 +82,29 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
             InitializeComponent();
 
             //add right click Settings menu.
-            PictureBox menu = new PictureBox();
-            menu.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            menu.Image = ((Image)(EMFUtility.custom));
+            PictureBox customButton = new PictureBox();
+            customButton.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            customButton.Image = ((Image)(EMFUtility.custom));
             // PerformAction dispatches on this Name. Renaming a button without changing its case
             // makes the click do nothing.
-            menu.Name = "Custom";
-            menu.Size = new System.Drawing.Size(100, 50);
-            menu.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
-            menu.TabIndex = 0;
-            menu.TabStop = false;
+            customButton.Name = "Custom";
+            customButton.Size = new System.Drawing.Size(100, 50);
+            customButton.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
+            customButton.TabIndex = 0;
+            customButton.TabStop = false;
             // Left click runs the saved custom reset. Right click opens the Settings menu to
             // choose that set.
-            menu.Click += new EventHandler(this.PerformAction);
+            customButton.Click += new EventHandler(this.PerformAction);
 
             ToolTip tip = new ToolTip();
-            tip.SetToolTip(menu, EMFUtility.OneClickActions_CustomToolTip);
+            tip.SetToolTip(customButton, EMFUtility.OneClickActions_CustomToolTip);
 
             MenuItem item = new MenuItem(EMFNameSpace.EMFUtility.Settings);
             item.Click += new EventHandler(menu_Click);
 
-            menu.ContextMenu = new ContextMenu(new MenuItem[] { item });
+            customButton.ContextMenu = new ContextMenu(new MenuItem[] { item });
 
-            this.flowLayoutPanel1.Controls.Add(menu);
+            this.flowLayoutPanel1.Controls.Add(customButton);
 
             // A null slot means no inlet there, so no button is added. Slot 0 drives the front
             // button and slot 1 the back, so Fixed.Inlet must hold at least two entries or the

@@ -181,7 +181,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 // 1970-01-01 UTC. For example, a parent value of 1,000,000,000 read when the clock
                 // is at 1,000,086,400 gives 86,400 (one day).
                 uint counter = (uint)(timeSpan.TotalSeconds - m_ParentEMF.Value.UIntValue);
-                uint threshholdInterval = 0;
+                uint thresholdInterval = 0;
                 switch (action)
                 {
                     case Threshold_Set_User_Action.EnableClick:
@@ -196,17 +196,17 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                         // threshold. The division runs first, so the remainder is
                                         // dropped: a warning of 1,000,050 gives 10,000 * 20 =
                                         // 200,000, and the result is 1,200,050.
-                                        threshholdInterval = ParentEMF.WarningThreshold.Value.UIntValue + ((ParentEMF.WarningThreshold.Value.UIntValue / 100) * 20);
+                                        thresholdInterval = ParentEMF.WarningThreshold.Value.UIntValue + ((ParentEMF.WarningThreshold.Value.UIntValue / 100) * 20);
                                     }
                                     //to get into error...
                                     else if (ParentEMF.ErrorThreshold != null && ParentEMF.ErrorThreshold.Value != null && ParentEMF.ErrorThreshold.Value.UIntValueSpecified)
                                     {
-                                        threshholdInterval = ParentEMF.ErrorThreshold.Value.UIntValue;
+                                        thresholdInterval = ParentEMF.ErrorThreshold.Value.UIntValue;
                                     }
                                     //otherwise go into realtime
                                     else
                                     {
-                                        threshholdInterval = ParentEMF.Value.UIntValue + ((ParentEMF.Value.UIntValue / 100) * 20);
+                                        thresholdInterval = ParentEMF.Value.UIntValue + ((ParentEMF.Value.UIntValue / 100) * 20);
                                     }
                                     break;
                                 case _ThresholdType.Warning:
@@ -215,17 +215,17 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                         // Puts the warning threshold 20% before the enabled error
                                         // threshold, with the same truncation: an error value of
                                         // 1,000,050 gives 800,050.
-                                        threshholdInterval = ParentEMF.ErrorThreshold.Value.UIntValue - ((ParentEMF.ErrorThreshold.Value.UIntValue / 100) * 20);
+                                        thresholdInterval = ParentEMF.ErrorThreshold.Value.UIntValue - ((ParentEMF.ErrorThreshold.Value.UIntValue / 100) * 20);
                                     }
                                     else if (ParentEMF.WarningThreshold != null && ParentEMF.WarningThreshold.Value != null && ParentEMF.WarningThreshold.Value.UIntValueSpecified)
                                     {
-                                        threshholdInterval = ParentEMF.WarningThreshold.Value.UIntValue;
+                                        thresholdInterval = ParentEMF.WarningThreshold.Value.UIntValue;
                                     }
                                     else
                                     {
                                         // Same fallback as the Error case: the parent's own
                                         // value plus 20%.
-                                        threshholdInterval = ParentEMF.Value.UIntValue + ((ParentEMF.Value.UIntValue / 100) * 20);
+                                        thresholdInterval = ParentEMF.Value.UIntValue + ((ParentEMF.Value.UIntValue / 100) * 20);
                                     }
                                     break;
                             }
@@ -238,12 +238,12 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                             // becomes the threshold.
                             if (ParentEMF.MetaData.ReadOnlySpecified && ParentEMF.MetaData.ReadOnly)
                             {
-                                threshholdInterval = counter;
+                                thresholdInterval = counter;
                             }
 
                             // A month counts as 30 days. For example, 3 weeks adds 3 * 7 * 24 *
                             // 3600 = 1,814,400 seconds.
-                            threshholdInterval = threshholdInterval +
+                            thresholdInterval = thresholdInterval +
                                 ((uint)
                                    (months * 30 * 24 * 3600) +
                                     (uint)(weeks * 7 * 24 * 3600) +
@@ -257,8 +257,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                         {
                             // Add extends the current threshold value instead of replacing it, so
                             // Threshold must have a value here.
-                            threshholdInterval = this.Threshold.Value.UIntValue;
-                            threshholdInterval = threshholdInterval +
+                            thresholdInterval = this.Threshold.Value.UIntValue;
+                            thresholdInterval = thresholdInterval +
                                 ((uint)
                                     (months * 30 * 24 * 3600) +
                                     (uint)(weeks * 7 * 24 * 3600) +
@@ -271,7 +271,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 }
                 _EMF_ValueType value = new _EMF_ValueType();
                 value.UIntValueSpecified = true;
-                value.UIntValue = threshholdInterval;
+                value.UIntValue = thresholdInterval;
                     
                 // Subscribers receive the new value in seconds, the enable checkbox state and this
                 // control's threshold type.

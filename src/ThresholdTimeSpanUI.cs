@@ -321,20 +321,20 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 }
                 else
                 {
-                    TimeSpan remainingtily = new TimeSpan(0, 0, 0);
+                    TimeSpan remainingTime = new TimeSpan(0, 0, 0);
                     this.ExpiresOnLabel.Text = EMFUtility.Remaining_time;
                     // Remaining time is the threshold value minus the counter's current value.
-                    remainingtily = TimeSpanExtention.getTimeSpanFromUInt(remainingtily, Threshold.Value.UIntValue - m_ParentEMF.Value.UIntValue);
+                    remainingTime = TimeSpanExtention.getTimeSpanFromUInt(remainingTime, Threshold.Value.UIntValue - m_ParentEMF.Value.UIntValue);
                     
                     //Yr Device EMF specific changes
                     if ((m_ParentEMF.Id.EMF_ID == "13") && (m_ParentEMF.Id.Device_ID == "3" || m_ParentEMF.Id.Device_ID == "4" || m_ParentEMF.Id.Device_ID == "5" || m_ParentEMF.Id.Device_ID == "6"))
                     {
-                        this.ExpiresafterLbl.Text = ((int)remainingtily.TotalHours).ToString() + " " + EMFUtility.Hours;
+                        this.ExpiresafterLbl.Text = ((int)remainingTime.TotalHours).ToString() + " " + EMFUtility.Hours;
                     }
                    
                     else 
                     {
-                        this.ExpiresafterLbl.Text = remainingtily.ToReadableString();
+                        this.ExpiresafterLbl.Text = remainingTime.ToReadableString();
                     }
                 }
 
