@@ -383,7 +383,7 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                         // Update the MetaData of that element.
                                         ed = (EMFDisplay)ctrl;
                                         {
-                                            Device_Enum obj = (Device_Enum)Enum.Parse(typeof(Device_Enum), e.Id.Device_ID);
+                                            Device_Enum device = (Device_Enum)Enum.Parse(typeof(Device_Enum), e.Id.Device_ID);
                                             // Update the EMF in the gui element.
                                             ed.EMF = ew;
                                             // Set the refresh flag to true for it.....
@@ -396,11 +396,11 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                     else
                                     {//create the GUI element.
                                         //Find the device for it. There has to be one.
-                                        Device_Enum obj = (Device_Enum)Enum.Parse(typeof(Device_Enum), e.Id.Device_ID);
+                                        Device_Enum device = (Device_Enum)Enum.Parse(typeof(Device_Enum), e.Id.Device_ID);
                                         EMFComponentPanel component = null;
                                         try
                                         {
-                                            component = m_EMFComponentDict[obj];
+                                            component = m_EMFComponentDict[device];
                                         }
                                         catch (KeyNotFoundException)
                                         {
@@ -442,11 +442,11 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                         // Now add it to the GUI...
                                         try
                                         {
-                                            component = m_EMFComponentDict[obj];
+                                            component = m_EMFComponentDict[device];
                                         }
                                         catch (KeyNotFoundException)
                                         {
-                                            tsEMF.TraceEvent(TraceEventType.Error, 0, "Error while seeking Component panel for " + obj.ToString() + ". EMFs for this device will not be displayed.");
+                                            tsEMF.TraceEvent(TraceEventType.Error, 0, "Error while seeking Component panel for " + device.ToString() + ". EMFs for this device will not be displayed.");
                                             component = null;
                                         }
 
@@ -821,15 +821,15 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                                 m_EMFControlDict.Add(ew, ed);
                                 ColorTabPageTitle(ew);
 
-                                Device_Enum obj = (Device_Enum)Enum.Parse(typeof(Device_Enum), e.Id.Device_ID);
+                                Device_Enum device = (Device_Enum)Enum.Parse(typeof(Device_Enum), e.Id.Device_ID);
 
                                 try
                                 {
-                                    component = m_EMFComponentDict[obj];
+                                    component = m_EMFComponentDict[device];
                                 }
                                 catch (KeyNotFoundException)
                                 {
-                                    tsEMF.TraceEvent(TraceEventType.Error, 0, "Error while seeking Component panel for " + obj.ToString() + ". EMFs for this device will not be displayed.");
+                                    tsEMF.TraceEvent(TraceEventType.Error, 0, "Error while seeking Component panel for " + device.ToString() + ". EMFs for this device will not be displayed.");
                                     component = null;
                                 }
 
@@ -1039,15 +1039,15 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 EMFComponentPanel component = null;
                 // Device_ID must name a Device_Enum member; Enum.Parse throws ArgumentException
                 // otherwise.
-                Device_Enum obj = (Device_Enum)Enum.Parse(typeof(Device_Enum), ew.Id.Device_ID);
+                Device_Enum device = (Device_Enum)Enum.Parse(typeof(Device_Enum), ew.Id.Device_ID);
 
                 try
                 {
-                    component = m_EMFComponentDict[obj];
+                    component = m_EMFComponentDict[device];
                 }
                 catch (KeyNotFoundException)
                 {
-                    tsEMF.TraceEvent(TraceEventType.Error, 0, "(While removing the EMF from UI) Error while seeking Component panel for " + obj.ToString() + ". Can not remove this EMF from the display");
+                    tsEMF.TraceEvent(TraceEventType.Error, 0, "(While removing the EMF from UI) Error while seeking Component panel for " + device.ToString() + ". Can not remove this EMF from the display");
                     component = null;
                     // mark it to remove...
                     return false;
@@ -1349,7 +1349,6 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 {
                     // If we have it on the display, then get the value from that control.
                     EMFWrapper lookupKey = new EMFWrapper();
-                    _EMF_ValueType val = null;
                     lookupKey.Id = emfID;
 
                     // If the EMF is being displayed, get the value from it.
@@ -1553,7 +1552,6 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 case Device_Enum.Valve1:
                     if (this.GCConfiguration.Variable.Valve.Length > 0)
                     {
-                        String dummy = this.GCConfiguration.Variable.Valve[0].Type;
                         return ValveTypeIds.Display(this.GCConfiguration.Variable.Valve[0].Type);
                     }
                     else
@@ -1561,7 +1559,6 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 case Device_Enum.Valve2:
                     if (this.GCConfiguration.Variable.Valve.Length > 1)
                     {
-                        String dummy = this.GCConfiguration.Variable.Valve[1].Type;
                         return ValveTypeIds.Display(this.GCConfiguration.Variable.Valve[1].Type);
                     }
                     else
@@ -1569,7 +1566,6 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 case Device_Enum.Valve3:
                     if (this.GCConfiguration.Variable.Valve.Length > 2)
                     {
-                        String dummy = this.GCConfiguration.Variable.Valve[2].Type;
                         return ValveTypeIds.Display(this.GCConfiguration.Variable.Valve[2].Type);
                     }
                     else
@@ -1577,7 +1573,6 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 case Device_Enum.Valve4:
                     if (this.GCConfiguration.Variable.Valve.Length > 3)
                     {
-                        String dummy = this.GCConfiguration.Variable.Valve[3].Type;
                         return ValveTypeIds.Display(this.GCConfiguration.Variable.Valve[3].Type);
                     }
                     else
@@ -1585,7 +1580,6 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 case Device_Enum.Valve5:
                     if (this.GCConfiguration.Variable.Valve.Length > 4)
                     {
-                        String dummy = this.GCConfiguration.Variable.Valve[4].Type;
                         return ValveTypeIds.Display(this.GCConfiguration.Variable.Valve[4].Type);
                     }
                     else
@@ -1593,7 +1587,6 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 case Device_Enum.Valve6:
                     if (this.GCConfiguration.Variable.Valve.Length > 5)
                     {
-                        String dummy = this.GCConfiguration.Variable.Valve[5].Type;
                         return ValveTypeIds.Display(this.GCConfiguration.Variable.Valve[5].Type);
                     }
                     else
@@ -1601,7 +1594,6 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 case Device_Enum.Valve7:
                     if (this.GCConfiguration.Variable.Valve.Length > 6)
                     {
-                        String dummy = this.GCConfiguration.Variable.Valve[6].Type;
                         return ValveTypeIds.Display(this.GCConfiguration.Variable.Valve[6].Type);
                     }
                     else
@@ -1609,7 +1601,6 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 case Device_Enum.Valve8:
                     if (this.GCConfiguration.Variable.Valve.Length > 7)
                     {
-                        String dummy = this.GCConfiguration.Variable.Valve[7].Type;
                         return ValveTypeIds.Display(this.GCConfiguration.Variable.Valve[7].Type);
                     }
                     else
@@ -1617,7 +1608,6 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 case Device_Enum.Valve9:
                     if (this.GCConfiguration.Variable.Valve.Length > 8)
                     {
-                        String dummy = this.GCConfiguration.Variable.Valve[8].Type;
                         return ValveTypeIds.Display(this.GCConfiguration.Variable.Valve[8].Type);
                     }
                     else
@@ -1625,7 +1615,6 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 case Device_Enum.Valve10:
                     if (this.GCConfiguration.Variable.Valve.Length > 9)
                     {
-                        String dummy = this.GCConfiguration.Variable.Valve[9].Type;
                         return ValveTypeIds.Display(this.GCConfiguration.Variable.Valve[9].Type);
                     }
                     else
@@ -1633,7 +1622,6 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 case Device_Enum.Valve11:
                     if (this.GCConfiguration.Variable.Valve.Length > 10)
                     {
-                        String dummy = this.GCConfiguration.Variable.Valve[10].Type;
                         return ValveTypeIds.Display(this.GCConfiguration.Variable.Valve[10].Type);
                     }
                     else
@@ -1641,7 +1629,6 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                 case Device_Enum.Valve12:
                     if (this.GCConfiguration.Variable.Valve.Length > 11)
                     {
-                        String dummy = this.GCConfiguration.Variable.Valve[11].Type;
                         return ValveTypeIds.Display(this.GCConfiguration.Variable.Valve[11].Type);
                     }
                     else
