@@ -791,8 +791,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     if ((EMF.MetaData != null) && (EMF.MetaData.MaxValue != null) && (EMF.MetaData.MaxValue.IntValueSpecified)
                         && valueArg.IntValue > EMF.MetaData.MaxValue.IntValue)
                     {
-                        string retValue = string.Format(EMFUtility.LimitValueGreaterThanMax, EMF.MetaData.MaxValue.IntValue, units);
-                        DialogResult result = MessageBox.Show(retValue, EMFUtility.Error, MessageBoxButtons.OK);
+                        string message = string.Format(EMFUtility.LimitValueGreaterThanMax, EMF.MetaData.MaxValue.IntValue, units);
+                        DialogResult result = MessageBox.Show(message, EMFUtility.Error, MessageBoxButtons.OK);
                         // Both editors that exist are refreshed, whichever one sent the value.
                         m_WarningUIInterface?.RefreshUI();
                         m_ErrorUIInterface?.RefreshUI();
@@ -801,8 +801,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     if ((EMF.MetaData != null) && (EMF.MetaData.MinValue != null) && (EMF.MetaData.MinValue.IntValueSpecified)
                         && valueArg.IntValue < EMF.MetaData.MinValue.IntValue)
                     {
-                        string retValue = string.Format(EMFUtility.LimitValueLessThanMin, EMF.MetaData.MinValue.IntValue, units);
-                        DialogResult result = MessageBox.Show(retValue, EMFUtility.Error, MessageBoxButtons.OK);
+                        string message = string.Format(EMFUtility.LimitValueLessThanMin, EMF.MetaData.MinValue.IntValue, units);
+                        DialogResult result = MessageBox.Show(message, EMFUtility.Error, MessageBoxButtons.OK);
                         m_WarningUIInterface?.RefreshUI();
                         m_ErrorUIInterface?.RefreshUI();
                         return;
@@ -815,8 +815,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     {
                         // MaxValue is in seconds here and is shown in whole days. Integer division
                         // truncates, so 2592000 shows 30 and 100000 shows 1.
-                        string retValue = string.Format(EMFUtility.LimitValueGreaterThanMax, EMF.MetaData.MaxValue.IntValue / 86400, EMFUtility.Days);
-                        DialogResult result = MessageBox.Show(retValue, EMFUtility.Error, MessageBoxButtons.OK);
+                        string message = string.Format(EMFUtility.LimitValueGreaterThanMax, EMF.MetaData.MaxValue.IntValue / 86400, EMFUtility.Days);
+                        DialogResult result = MessageBox.Show(message, EMFUtility.Error, MessageBoxButtons.OK);
                         m_WarningUIInterface?.RefreshUI();
                         m_ErrorUIInterface?.RefreshUI();
                         return;
@@ -826,8 +826,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     {
                         // The minimum is shown in whole minutes after truncation, so 90 seconds
                         // shows as 1.
-                        string retValue = string.Format(EMFUtility.LimitValueLessThanMin, EMF.MetaData.MinValue.IntValue / 60, EMFUtility.Minutes);
-                        DialogResult result = MessageBox.Show(retValue, EMFUtility.Error, MessageBoxButtons.OK);
+                        string message = string.Format(EMFUtility.LimitValueLessThanMin, EMF.MetaData.MinValue.IntValue / 60, EMFUtility.Minutes);
+                        DialogResult result = MessageBox.Show(message, EMFUtility.Error, MessageBoxButtons.OK);
                         m_WarningUIInterface?.RefreshUI();
                         m_ErrorUIInterface?.RefreshUI();
                         return;
@@ -839,8 +839,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     {
                         // The running-time maximum is shown in whole hours, so 7200 seconds gives
                         // 2 and 5399 gives 1.
-                        string retValue = string.Format(EMFUtility.LimitValueGreaterThanMax, EMF.MetaData.MaxValue.IntValue / 3600, EMFUtility.Hours);
-                        DialogResult result = MessageBox.Show(retValue, EMFUtility.Error, MessageBoxButtons.OK);
+                        string message = string.Format(EMFUtility.LimitValueGreaterThanMax, EMF.MetaData.MaxValue.IntValue / 3600, EMFUtility.Hours);
+                        DialogResult result = MessageBox.Show(message, EMFUtility.Error, MessageBoxButtons.OK);
                         m_WarningUIInterface?.RefreshUI();
                         m_ErrorUIInterface?.RefreshUI();
                         return;
@@ -848,8 +848,8 @@ namespace Agilent.Analytical.GC7890.Driver.EMFNameSpace
                     if ((EMF.MetaData != null) && (EMF.MetaData.MinValue != null) && (EMF.MetaData.MinValue.IntValueSpecified)
                         && valueArg.UIntValue < EMF.MetaData.MinValue.IntValue)
                     {
-                        string retValue = string.Format(EMFUtility.LimitValueLessThanMin, EMF.MetaData.MinValue.IntValue / 60, EMFUtility.Minutes);
-                        DialogResult result = MessageBox.Show(retValue, EMFUtility.Error, MessageBoxButtons.OK);
+                        string message = string.Format(EMFUtility.LimitValueLessThanMin, EMF.MetaData.MinValue.IntValue / 60, EMFUtility.Minutes);
+                        DialogResult result = MessageBox.Show(message, EMFUtility.Error, MessageBoxButtons.OK);
                         m_WarningUIInterface?.RefreshUI();
                         m_ErrorUIInterface?.RefreshUI();
                         return;
